@@ -1,0 +1,9 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+
+/// <summary>
+/// Called with the window handle of the created WPF UI.
+/// </summary>
+internal delegate void WPFUICreatedelegate(IntPtr hWnd);
