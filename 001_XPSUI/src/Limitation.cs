@@ -328,12 +328,8 @@ namespace XPSUI
 					break;
 				case K_DETAIL_SETTING.PAPER_SIZE:       // 用紙サイズ
 					switch ((PV_PAPER)nFunc) {
-						case PV_PAPER.paper_text:   // テキスト紙（XPS固有なの使用できない）
-						case PV_PAPER.paper_user:   // ユーザ定義（XPS固有なの使用できない）
-						case PV_PAPER.paper_mixed:  // 異種用紙混載（XPS固有なの使用できない）
 						case PV_PAPER.paper_a4:     // A4
 						case PV_PAPER.paper_letter:     // レター
-						case PV_PAPER.paper_auto:   // 自動選択
                             break;
 						case PV_PAPER.paper_ledger:     // ELG（XPSに無いから使用しない)
 						case PV_PAPER.paper_a3:         // A3
@@ -397,7 +393,7 @@ namespace XPSUI
 								cPrnDrv.Paper.nPaperSrc == PV_PSRC.psrc_tray5 ||
 								cPrnDrv.Paper.nPaperSrc == PV_PSRC.psrc_2tray_a3lct1_6 ||
 								cPrnDrv.Paper.nPaperSrc == PV_PSRC.psrc_2tray_a3lct2_8 ||
-								cPrnDrv.nStaple != PV_STAPLE.staple_off ||
+								cPrnDrv.nStaple != PV_STAPLE.staple_none ||
 								cPrnDrv.Punch.bPunch) {
 								bSet = false;
 							}
@@ -408,7 +404,7 @@ namespace XPSUI
 								cPrnDrv.nDocStyle != PV_DUPLEX.duplex_2sided_t) ||
 								(cPrnDrv.Paper.nPaperSrc == PV_PSRC.psrc_tray3 ||
 								cPrnDrv.Paper.nPaperSrc == PV_PSRC.psrc_tray5) ||
-								(cPrnDrv.nStaple != PV_STAPLE.staple_off) ||
+								(cPrnDrv.nStaple != PV_STAPLE.staple_none) ||
 								(cPrnDrv.Punch.bPunch ||
 								cPrnDrv.Zoom.nFTP == PV_FTP.ftp_xyzoom)) {
 								bSet = false;
@@ -511,9 +507,7 @@ namespace XPSUI
                 case K_DETAIL_SETTING.OUTPUT:		// 排紙方法
 					switch ((PV_OUTTRAY)nFunc) {
 						case PV_OUTTRAY.outtray_auto:					// 自動選択
-						case PV_OUTTRAY.outtray_buffpath:                // バッファーパス
 						case PV_OUTTRAY.outtray_fin3_top:                // フィニッシャートレイ３（最上部）排紙
-						case PV_OUTTRAY.outtray_fin3_top_staple:         // フィニッシャートレイ３（最上部）排紙／ステープル
 							break;
 						case PV_OUTTRAY.outtray_center:				// センター排紙
 						case PV_OUTTRAY.outtray_left:				// 左排紙
@@ -523,13 +517,13 @@ namespace XPSUI
 						case PV_OUTTRAY.outtray_stcker2_offset:		// ステイカート２オフセット
 							// These trays allow neither staple nor punch. Finisher tray 3 mid
 							// refuses only staple.
-							if (cPrnDrv.nStaple != PV_STAPLE.staple_off ||
+							if (cPrnDrv.nStaple != PV_STAPLE.staple_none ||
 								cPrnDrv.Punch.bPunch) {
 								bSet = false;
 							}
 							break;
 						case PV_OUTTRAY.outtray_fin3_mid:			// フィニッシャートレイ３（中２段目）排紙
-							if (cPrnDrv.nStaple != PV_STAPLE.staple_off) {
+							if (cPrnDrv.nStaple != PV_STAPLE.staple_none) {
 								bSet = false;
 							}
 							break;
@@ -663,7 +657,7 @@ namespace XPSUI
 					cPrnDrv.nDocStyle == PV_DUPLEX.duplex_pamph_2up ||
 					cPrnDrv.nDocStyle == PV_DUPLEX.duplex_pamph_tiled_g ||
 					cPrnDrv.nDocStyle == PV_DUPLEX.duplex_pamph_2up_g ||
-					cPrnDrv.nStaple != PV_STAPLE.staple_off) {
+					cPrnDrv.nStaple != PV_STAPLE.staple_none) {
 						bSet = false;
 					}
 					break;

@@ -107,7 +107,7 @@ namespace XPSUI
 
             // The watermark layer is only hidden or shown, never cleared, so an earlier image
             // stays attached while hidden.
-            if (m_cPrnDrv.Watermark.nWatermark == PV_WATERMARK_MODE.nowatermark)
+            if (m_cPrnDrv.Watermark.nWatermark == PV_WM.wm_none)
             {
                 imgWatermark.Visibility = Visibility.Hidden;
             }

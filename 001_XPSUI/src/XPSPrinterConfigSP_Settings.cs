@@ -1,7 +1,3 @@
-using _SC_PRN_DRIVER = XPSUI_COM.CMNLIB._SC_PRN_DRIVER ;
-using _SC_PROP_SETTINGS = XPSUI_COM.CMNLIB._SC_PROP_SETTINGS ;
-using _SC_UI_VALUE_COMTEXT = XPSUI_COM.CMNLIB._SC_UI_VALUE_COMTEXT ;
-using XPSPrinterConfigLib ;
 
 namespace XPSUI
 {
@@ -207,7 +203,7 @@ namespace XPSUI
 			{
 				// Any direct edit means the current values no longer match a saved user setting,
 				// so the user-settings button is set to undefined.
-				m_cMainProp.UserSettingsButtonContents( K_USER_SETTING_NUM.UNDEFINED ) ;
+				m_cMainProp.UserSettingsButtonContents( (int)PV_USER_SETTING.us_untitled ) ;
 			}
 			m_cMainProp.callOnPropSheetChanged() ;
 			return true ;
@@ -524,7 +520,7 @@ namespace XPSUI
 			{
 				// The PIN is only checked when a job is being stored and the PIN option is on. For
 				// example, "1234" fails and "12345" passes.
-				if( m_cPrnDrvSettings.m_SCPrnDrv.Retention.nRetention != (int)( _SC_RETENTION.NOT_STORE ) )
+				if( m_cPrnDrvSettings.m_SCPrnDrv.Retention.nRetention != PV_RETENTION.retention_normal )
 				{
 					if( m_cPrnDrvSettings.m_SCPrnDrv.Retention.bPIN )
 					{

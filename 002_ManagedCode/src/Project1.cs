@@ -6,4 +6,4 @@ using System.Windows.Interop;
 /// <summary>
 /// Called with the window handle of the created WPF UI.
 /// </summary>
-internal delegate void WPFUICreatedelegate(IntPtr hWnd);
+public delegate void WPFUICreatedelegate(IntPtr hWnd);

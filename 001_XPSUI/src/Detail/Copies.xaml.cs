@@ -2,7 +2,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using PrnUIComponent.Common;
 
 namespace XPSUI.Detail
 {

@@ -215,9 +215,9 @@ namespace XPSUI.Detail
 				grpCustom.Visibility = Visibility.Visible;
 			}
 
-			// With the attached fit-to-page mode the zoom paper follows the selected paper; a
+			// With fit-to-page on, the zoom paper follows the selected paper; a
 			// custom size has no fixed size to follow, so the default paper is used.
-			if (cPrnDrv.Zoom.nFTP == PV_FTP.ftp_attach)
+			if (cPrnDrv.Zoom.nFTP == PV_FTP.ftp_ftp)
 			{
 				/* Fits To Printable settings is Auto attached to Paper size */
 				if (cPrnDrv.Paper.nPaperSize == PV_PAPER.paper_custom)

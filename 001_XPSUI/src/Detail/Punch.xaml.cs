@@ -1,7 +1,6 @@
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using PrnUIComponent.Common;
 
 namespace XPSUI.Detail
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using libXPSUI2;
 
 namespace XPSUI.Detail
 {
@@ -170,9 +169,9 @@ namespace XPSUI.Detail
         {
             // 画像の種類により 色付き／表面グレー モードボタンの表示を変える
             Visibility show = System.Windows.Visibility.Visible;
-            // The grey button is shown only for the colour-image type. Hiding it does not change a
+            // The grey button is shown only for the standard image type. Hiding it does not change a
             // stored mono setting.
-            if (cPrnDrv.nImageType != PV_IMGTYPE.color_img_image)
+            if (cPrnDrv.nImageType != PV_DOCTYPE.doctype_std)
             {   // '印刷禁止', '文書(書院)' は 画像の種類：白黒 と同じになるから
                 // '色付き'ボタンは表示させない
                 show = System.Windows.Visibility.Hidden;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using libXPSUI2;
 
 namespace XPSUI.Detail
 {

@@ -1,14 +1,6 @@
 #region Imports
 using System.Windows;
 using System.Windows.Controls;
-using PRNCOMMOND = Solvimex.QdCommonDotNetDll.Value_MFP.MFPValueDefine.PrintSetting;
-using MF_Value = Solvimex.QdCommonDotNetDll.Value_MFP.MFPValueDefine;
-using PV_PRINT = Solvimex.QdCommonDotNetDll.Value_PaperSetting.PaperValueDefine.PrintSetting;
-using PV_PUNCH_HOLE = Solvimex.QdCommonDotNetDll.Value_PaperSetting.PaperValueDefine.PrintSetting.PunchHole;
-using PV_FEEDER = Solvimex.QdCommonDotNetDll.Value_PaperSetting.ValueDefine.PaperFeeder;
-using PV_PUNCH = Solvimex.QdCommonDotNetDll.Value_PaperSetting.ValueDefine.Punch;
-using PV_DUPLEX = Solvimex.QdCommonDotNetDll.Value_PaperSetting.ValueDefine.Duplex;
-using PV_BACK = Solvimex.QdCommonDotNetDll.Value_PaperSetting.ValueDefine.BackPage;
 #endregion
 namespace XPSUI.Detail
 {

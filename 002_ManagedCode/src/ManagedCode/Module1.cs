@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
 
 
 using System.Drawing.Drawing2D;
@@ -34,6 +37,44 @@ public class CXPS_CALLUD
 
 namespace ManagedCode
 {
+    /// <summary>
+    /// Native calls and module information shared by the classes of this assembly.
+    /// </summary>
+    public static class Module1
+    {
+        [DllImport("user32.dll", EntryPoint = "SendMessageW")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// Sends a message to hWnd and waits until that window has handled it.
+        /// </summary>
+        public static IntPtr SendMessageW(IntPtr hWnd, uint Msg, int wParam, int lParam)
+        {
+            return SendMessage(hWnd, Msg, (IntPtr)wParam, (IntPtr)lParam);
+        }
+
+        /// <summary>
+        /// Gives the first four letters of this module's file name, the prefix of its data files.
+        /// </summary>
+        public static void ps(ref string szFileName)
+        {
+            szFileName = Assembly.GetExecutingAssembly().GetModules()[0].Name.Substring(0, 4);
+        }
+
+        /// <summary>
+        /// Gives the folder of this module, ending in a separator so that file names can be added on
+        /// directly.
+        /// </summary>
+        public static void pr(ref string szPath)
+        {
+            szPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            if (!szPath.EndsWith("\\"))
+            {
+                szPath = szPath + "\\";
+            }
+        }
+    }
+
     public class WPFPageHost
     {
         /// <summary>

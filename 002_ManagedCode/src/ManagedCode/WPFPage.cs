@@ -61,6 +61,45 @@ namespace ManagedCode
         }
 
         /// <summary>
+        /// Builds the page inside the property sheet page hWndPage from the settings block at
+        /// pSettings (XPSUI.XPS_SCDM), joins its events to the sheet and hands the handle of the
+        /// new child window to pfnCreated.
+        /// </summary>
+        public int CreateWPFPage(IntPtr hWndPage, IntPtr pSettings, WPFUICreatedelegate pfnCreated)
+        {
+            const int WS_CHILD = 0x40000000;
+            const int WS_VISIBLE = 0x10000000;
+
+            m_wpfPH = new WPFPageHost(hWndPage);
+
+            m_type = typeof(MainProp);
+            m_cXPSMainProp = new MainProp(pSettings);
+            m_ojXPSMainProp = m_cXPSMainProp;
+
+            HwndSourceParameters sourceParams = new HwndSourceParameters(m_type.Name);
+            sourceParams.ParentWindow = hWndPage;
+            sourceParams.WindowStyle = WS_CHILD | WS_VISIBLE;
+            m_hHwndSource = new HwndSource(sourceParams);
+            m_hHwndSource.SizeToContent = SizeToContent.WidthAndHeight;
+            m_hHwndSource.RootVisual = m_cXPSMainProp;
+
+            m_cXPSMainProp.OnPropSheetChanged += m_wpfPH.WPFPropSheet_Changed;
+            m_cXPSMainProp.OnTabKeyMoved += m_wpfPH.WPFTabKeyMove;
+
+            pfnCreated(m_hHwndSource.Handle);
+            return WPF_SUCCESS;
+        }
+
+        /// <summary>
+        /// PSN_APPLY: writes the page's settings into the block at pSettings.
+        /// </summary>
+        public int PSNApplyProc(IntPtr pSettings)
+        {
+            m_cXPSMainProp.GetUIInfo(pSettings);
+            return WPF_SUCCESS;
+        }
+
+        /// <summary>
         /// Returns WPF_TRUE when the page values pass the check, so the page may lose focus.
         /// m_cXPSMainProp must be set first.
         /// </summary>
