@@ -49,12 +49,9 @@ namespace XPSUI
 
 			m_Grid = new Grid[arrTabList.Length];
 			m_SettingsFieldButtons = new ArrayList();
-			for (int i = 0; i < arrTabList.Length; i++) {
-				m_SettingsFieldButtons.Add(new Button[0]);
-			}
 
-			for (int t = 0; t < arrTabList.Length; t++) {
-				int i = m_cSettings.GetTabBtnNumber(arrTabList[t]);
+			// The position in the tab list is the tab button number.
+			for (int i = 0; i < arrTabList.Length; i++) {
 				ArrayList arrSettingsFieldBtn = m_cSettings.GetCollection(i);
 				ArrayList arrButtons = new ArrayList();
 				m_Grid[i] = new Grid();
@@ -98,7 +95,7 @@ namespace XPSUI
 					m_Grid[i].Children.Add(newButton);
 					arrButtons.Add(newButton);
 				}
-				m_SettingsFieldButtons[i] = (Button[])arrButtons.ToArray(typeof(Button));
+				m_SettingsFieldButtons.Add((Button[])arrButtons.ToArray(typeof(Button)));
 
 				m_Grid[i].Visibility = (i == nCurrentTab) ? Visibility.Visible : Visibility.Collapsed;
 				SettingsButtons.Children.Add(m_Grid[i]);
