@@ -106,7 +106,9 @@ namespace XPSUI
 
             //Detailページ非表示
             DetailField.Visibility = Visibility.Collapsed;
-            gridUserSettings.Visibility = Visibility.Collapsed;
+            // Hidden, not Collapsed, so the preset list is laid out before its Loaded handler
+            // sizes the columns from its width.
+            gridUserSettings.Visibility = Visibility.Hidden;
 
             // The first focus target depends on the settings buttons, so this must run after
             // ButtonMake.

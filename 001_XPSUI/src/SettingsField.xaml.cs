@@ -97,7 +97,9 @@ namespace XPSUI
 				}
 				m_SettingsFieldButtons.Add((Button[])arrButtons.ToArray(typeof(Button)));
 
-				m_Grid[i].Visibility = (i == nCurrentTab) ? Visibility.Visible : Visibility.Collapsed;
+				// The other tabs start Hidden, not Collapsed, so the first layout sizes them; the
+				// watermarks page takes its campus size from that layout when it is loaded.
+				m_Grid[i].Visibility = (i == nCurrentTab) ? Visibility.Visible : Visibility.Hidden;
 				SettingsButtons.Children.Add(m_Grid[i]);
 			}
 			HideButton();
