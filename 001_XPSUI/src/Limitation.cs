@@ -263,9 +263,9 @@ namespace XPSUI
                             break;
 						case PV_DUPLEX.duplex_pamph_tiled:
 						case PV_DUPLEX.duplex_pamph_2up:
-							// Booklet styles need fit-to-page, 1-up, no single staple and no
+							// Booklet styles need normal zoom, 1-up, no single staple and no
 							// punch. Only then are the paper size and type limits checked.
-							if (cPrnDrv.Zoom.nFTP != PV_FTP.ftp_ftp ||
+							if (cPrnDrv.Zoom.nFTP != PV_FTP.ftp_not ||
 								cPrnDrv.Nup.nNup != PV_NUP.nup_1 ||
 								cPrnDrv.nStaple == PV_STAPLE.staple_1 ||
 								cPrnDrv.nStaple == PV_STAPLE.staple_1_angle ||

@@ -51,10 +51,11 @@ namespace XPSUI.Tests
             yield return Case(K_DETAIL_SETTING.N_UP, PV_NUP.nup_4, pd => { pd.nDocStyle = PV_DUPLEX.duplex_pamph_2up; return pd; }, false);
             yield return Case(K_DETAIL_SETTING.ZOOM, PV_FTP.ftp_xyzoom, same, true);
             yield return Case(K_DETAIL_SETTING.ZOOM, PV_FTP.ftp_xyzoom, pd => { pd.Nup.nNup = PV_NUP.nup_2; return pd; }, false);
-            // Booklet styles need fit to page; the paper is then checked.
-            yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_pamph_tiled, same, false);
-            yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_pamph_tiled, pd => { pd.Zoom.nFTP = PV_FTP.ftp_ftp; return pd; }, true);
-            yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_pamph_tiled, pd => { pd.Zoom.nFTP = PV_FTP.ftp_ftp; pd.Paper.nPaperSize = PV_PAPER.paper_a3; return pd; }, false);
+            // Booklet styles need normal zoom, as the Zoom page refuses fit to page under them;
+            // the paper is then checked.
+            yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_pamph_tiled, same, true);
+            yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_pamph_tiled, pd => { pd.Zoom.nFTP = PV_FTP.ftp_ftp; return pd; }, false);
+            yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_pamph_tiled, pd => { pd.Paper.nPaperSize = PV_PAPER.paper_a3; return pd; }, false);
             yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_2sided_b, pd => { pd.Paper.nPaperType = PV_PTYPE.ptype_labels; return pd; }, false);
             // Without fit to page the zoom paper, not the document paper, decides.
             yield return Case(K_DETAIL_SETTING.DOCUMENT_STYLE, PV_DUPLEX.duplex_2sided_t, pd => { pd.Zoom.nZoomPaper = PV_PAPER.paper_jpn_post; return pd; }, false);
@@ -73,7 +74,8 @@ namespace XPSUI.Tests
             yield return Case(K_DETAIL_SETTING.BINDING_EDGE, PV_BINEDGE.binedge_top, pd => { pd.nDocStyle = PV_DUPLEX.duplex_2sided_b; return pd; }, false);
             yield return Case(K_DETAIL_SETTING.STAPLE, PV_STAPLE.staple_1, same, true);
             yield return Case(K_DETAIL_SETTING.STAPLE, PV_STAPLE.staple_1, pd => { pd.nOutput = PV_OUTTRAY.outtray_left; return pd; }, false);
-            yield return Case(K_DETAIL_SETTING.STAPLE, PV_STAPLE.staple_2, pd => { pd.Paper.nPaperSize = PV_PAPER.paper_a5; pd.Zoom.nZoomPaper = PV_PAPER.paper_a5; return pd; }, false);
+            // In normal zoom the zoom paper is the output paper: an A5 zoom paper refuses two staples.
+            yield return Case(K_DETAIL_SETTING.STAPLE, PV_STAPLE.staple_2, pd => { pd.Zoom.nZoomPaper = PV_PAPER.paper_a5; return pd; }, false);
             yield return Case(K_DETAIL_SETTING.IMAGE_TYPE, PV_DOCTYPE.doctype_photo, same, true);
             yield return Case(K_DETAIL_SETTING.IMAGE_TYPE, PV_DOCTYPE.doctype_photo, pd => { pd.nColorMode = PV_COLMODE.colmode_mono; return pd; }, false);
             yield return Case(K_DETAIL_SETTING.COPIES, 5, same, true);

@@ -215,11 +215,11 @@ namespace XPSUI.Detail
 				grpCustom.Visibility = Visibility.Visible;
 			}
 
-			// With fit-to-page on, the zoom paper follows the selected paper; a
+			// In normal zoom the zoom paper is the paper itself, so it follows the selected paper; a
 			// custom size has no fixed size to follow, so the default paper is used.
-			if (cPrnDrv.Zoom.nFTP == PV_FTP.ftp_ftp)
+			if (cPrnDrv.Zoom.nFTP == PV_FTP.ftp_not)
 			{
-				/* Fits To Printable settings is Auto attached to Paper size */
+				/* Normal zoom: the zoom paper is attached to the paper size */
 				if (cPrnDrv.Paper.nPaperSize == PV_PAPER.paper_custom)
 				{
 					cPrnDrv.Zoom.nZoomPaper = m_cUtl.GetPaperSizeDef();
