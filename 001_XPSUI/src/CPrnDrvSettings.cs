@@ -465,9 +465,10 @@ namespace XPSUI
                     cPrnDrv.UserAuth = m_Default.UserAuth;
                     break;
                 case K_DETAIL_SETTING.WATERMARKS:		/* Watermark*/
-                    // The watermark group is assigned as a whole, so cPrnDrv's watermark list
-                    // takes m_Default's array and its length.
+                    // The watermark group is assigned as a whole, and cPrnDrv gets its own copy
+                    // of m_Default's array, so later edits leave the defaults as they are.
                     cPrnDrv.Watermark = m_Default.Watermark;
+                    cPrnDrv.Watermark.WM = (_SC_WATERMARK_MEMBER[])m_Default.Watermark.WM.Clone();
                     break;
             }
         }

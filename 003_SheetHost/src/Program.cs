@@ -96,6 +96,8 @@ namespace SheetHost
             scdm.szLoginPassword = "";
             scdm.szAccountNum = "";
             scdm.Watermark = new XPS_SCDM_WM[9];
+            // The texts of XPSUWMX1.dat's six entries; the three user entries stay empty.
+            string[] strWMText = { "", "TOP SECRET", "CONFIDENTIAL", "DRAFT", "ORIGINAL", "COPY" };
             for (int i = 0; i < scdm.Watermark.Length; i++)
             {
                 scdm.Watermark[i].colorRef = 0xC0C0FF;
@@ -103,7 +105,7 @@ namespace SheetHost
                 scdm.Watermark[i].nAngle = 135;
                 scdm.Watermark[i].lfWeight = 400;
                 scdm.Watermark[i].lfFaceName = "Arial";
-                scdm.Watermark[i].szMainWM = "";
+                scdm.Watermark[i].szMainWM = (i < strWMText.Length) ? strWMText[i] : "";
             }
 
             IntPtr pSettings = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(XPS_SCDM)));

@@ -184,6 +184,17 @@ namespace XPSUI.Tests
             Assert.Equal(PV_BINEDGE.binedge_right, pd.nBindingEdge);
         }
 
+        [Fact]
+        public void GetFactoryDefault_WatermarksLeaveTheDefaultsAlone()
+        {
+            CPrnDrvSettings cPrnDrv = WithDefaults();
+            cPrnDrv.m_Default.Watermark.WM = new _SC_WATERMARK_MEMBER[] { new _SC_WATERMARK_MEMBER() { szMainWM = "DRAFT" } };
+            _SC_PRN_DRIVER pd = LimitationTests.Plain();
+            cPrnDrv.GetFactoryDefault(K_DETAIL_SETTING.WATERMARKS, ref pd);
+            pd.Watermark.WM[0].szMainWM = "Edited";
+            Assert.Equal("DRAFT", cPrnDrv.m_Default.Watermark.WM[0].szMainWM);
+        }
+
         [Theory]
         [InlineData(PV_DUPLEX.duplex_1sided, PV_BINEDGE.binedge_left)]
         [InlineData(PV_DUPLEX.duplex_2sided_b, PV_BINEDGE.binedge_left)]
