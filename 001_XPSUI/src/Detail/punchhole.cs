@@ -127,6 +127,7 @@ namespace XPSUI.Detail
             // get key
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
             PV_PUNCH_HOLE prev = cPrnDrv.Punch.nPunchHole;
+            bool bPrevPunch = cPrnDrv.Punch.bPunch;
             // check key
             for (int i = 0; i < m_strPunchHoleBtn.Length; ++i)
             {
@@ -145,10 +146,10 @@ namespace XPSUI.Detail
                     break;
                 }
             }
-            // Returns when the hole value is unchanged. Setting IsChecked from stored settings in
-            // UpdateControl raises this handler, and this return keeps that from saving again or
-            // refreshing the preview and summary.
-            if (cPrnDrv.Punch.nPunchHole == prev) return;
+            // Returns when the hole value and the punch flag are unchanged. Setting IsChecked from
+            // stored settings in UpdateControl raises this handler, and this return keeps that from
+            // saving again or refreshing the preview and summary.
+            if (cPrnDrv.Punch.nPunchHole == prev && cPrnDrv.Punch.bPunch == bPrevPunch) return;
             //--------------------
             // Common process
             //--------------------
