@@ -10,7 +10,7 @@ namespace XPSUI.Detail
 {
     /// <summary>
     /// Text box whose MaxLength counts Shift_JIS bytes, not characters. The limit is lifted while
-    /// an IME composition is open and enforced once the composed text is committed.
+    /// an IME composition or a paste is open and enforced once the text is committed.
     /// </summary>
     public class TextBoxEx : TextBox
     {
@@ -28,6 +28,19 @@ namespace XPSUI.Detail
             // selection are captured before the IME inserts anything.
             EventManager.RegisterClassHandler(typeof(TextBoxEx),
                 TextCompositionManager.PreviewTextInputStartEvent, new TextCompositionEventHandler(OnPreviewTextInputStart));
+            EventManager.RegisterClassHandler(typeof(TextBoxEx),
+                DataObject.PastingEvent, new DataObjectPastingEventHandler(OnPasting));
+        }
+
+        /// <summary>
+        /// A paste goes through no text composition, so it takes the same snapshot here and is
+        /// trimmed to the byte limit once the base TextBox has inserted it.
+        /// </summary>
+        private static void OnPasting(object sender, DataObjectPastingEventArgs e)
+        {
+            TextBoxEx textBoxEx = (TextBoxEx)sender;
+            OnPreviewTextInputStart(sender, null);
+            textBoxEx.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new CompositionCompleteDelegate(textBoxEx.OnCompositionComplete));
         }
 
         private static void OnPreviewTextInputStart(object sender, TextCompositionEventArgs e)
