@@ -272,8 +272,7 @@ namespace XPSUI
 
         /// <summary>
         /// Reads the block, overwrites it with the current settings, then writes it back. Any
-        /// exception is swallowed and true is still returned, so callers cannot tell the write
-        /// failed.
+        /// exception is swallowed and false is returned, so callers can tell the write failed.
         /// </summary>
         public bool XPSUItoDEVMODE(ref IntPtr objDstSettings)
         {
@@ -288,7 +287,7 @@ namespace XPSUI
             }
             catch (System.Exception)
             {
-
+                return false;
             }
 
             return true;
@@ -351,6 +350,8 @@ namespace XPSUI
                 dstSettings.Watermark[i].bFirstPageOnly = m_SCPrnDrv.Watermark.WM[i].bFirstPageOnly;
                 dstSettings.Watermark[i].lfFaceName = m_SCPrnDrv.Watermark.WM[i].lfFaceName;
                 dstSettings.Watermark[i].szMainWM = m_SCPrnDrv.Watermark.WM[i].szMainWM;
+                dstSettings.Watermark[i].lfWeight = m_SCPrnDrv.Watermark.WM[i].lfWeight;
+                dstSettings.Watermark[i].lfItalic = m_SCPrnDrv.Watermark.WM[i].lfItalic;
             }
         }
 

@@ -92,8 +92,10 @@ namespace XPSUI.Tests
                 pd.Watermark.WM[8].szMainWM = "Mine";
                 pd.Watermark.WM[8].dwPosX = -10;
                 pd.Watermark.WM[0].lfFaceName = "Courier New";
+                pd.Watermark.WM[8].lfWeight = 400;
+                pd.Watermark.WM[8].lfItalic = 1;
                 cPrnDrv.m_SCPrnDrv = pd;
-                cPrnDrv.XPSUItoDEVMODE(ref pBlock);
+                Assert.True(cPrnDrv.XPSUItoDEVMODE(ref pBlock));
 
                 XPS_SCDM back = (XPS_SCDM)Marshal.PtrToStructure(pBlock, typeof(XPS_SCDM));
                 Assert.Equal((short)PV_DUPLEX.duplex_pamph_tiled, back.nDuplex);
@@ -109,10 +111,17 @@ namespace XPSUI.Tests
                 Assert.Equal("Mine", back.Watermark[8].szMainWM);
                 Assert.Equal(-10, back.Watermark[8].dwPosX);
                 Assert.Equal("Courier New", back.Watermark[0].lfFaceName);
+                Assert.Equal(400, back.Watermark[8].lfWeight);
+                Assert.Equal(1, back.Watermark[8].lfItalic);
                 Assert.Equal("WM3", back.Watermark[3].szMainWM);
                 // Identifiers and device information are the driver's and stay as they were.
                 Assert.Equal("Printer A", back.szPrinterName);
                 Assert.Equal("Model A", back.DeviceInfo.szModelName);
+
+                // More watermarks than the block holds: the write fails and says so.
+                pd.Watermark.WM = new _SC_WATERMARK_MEMBER[10];
+                cPrnDrv.m_SCPrnDrv = pd;
+                Assert.False(cPrnDrv.XPSUItoDEVMODE(ref pBlock));
             }
             finally
             {
