@@ -214,6 +214,8 @@ namespace XPSUI.Detail
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
 
             UpdateControl(cPrnDrv);
+            // Checking the N-up button may have saved nup_1 in place of an unlisted value.
+            cPrnDrv = m_cSettings.GetPrinterSettings();
             ShowControl(cPrnDrv);
             // This reads the settings again itself instead of using cPrnDrv.
             UpdateAllBtnImg();
@@ -231,11 +233,13 @@ namespace XPSUI.Detail
                 case PV_NUP.nup_8:  radioNup = btnN_Up8;    break;
                 case PV_NUP.nup_9:  radioNup = btnN_Up9;    break;
                 case PV_NUP.nup_16: radioNup = btnN_Up16;   break;
-                //nup_none,nup_1
+                // nup_1 and unlisted values
                 default:            radioNup = btnN_Up1;    break;
             }
-            // This raises NupButton_Checked. The value equals the stored one, so nothing is saved.
+            // This raises NupButton_Checked. The value equals the stored one, so nothing is saved,
+            // unless an unlisted value was stored: then nup_1 is saved and read back here.
             radioNup.IsChecked = true;
+            cPrnDrv = m_cSettings.GetPrinterSettings();
             // 枠線
             btnBorder.IsChecked = cPrnDrv.Nup.bBorder;
             // 割付
