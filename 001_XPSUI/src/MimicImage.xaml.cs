@@ -703,7 +703,7 @@ namespace XPSUI
 									  "bmp4221", // 2sided back RTOL
 									  "bmp4222", // 2sided front
 									  "bmp4232", // pamph LTOR
-									  "bmp4232" // pamph RTOL
+									  "bmp4233" // pamph RTOL
 								  };
 
             string[] myResArray = null;
