@@ -272,13 +272,13 @@ namespace XPSUI.Detail
             // 数字の場合
             if (m_nDecimalPoint != 0)
             {
-                m_10Key.SetValue(m_cUtl.ConvertStr2Double(cb.Text), m_min, m_max, m_nDecimalPoint);
+                m_10Key.SetValue(m_cUtl.ConvertStr2Double(strNewText), m_min, m_max, m_nDecimalPoint);
             }// 整数の場合
             else
             {
-                m_10Key.SetValue(m_cUtl.ConvertStr2Int(cb.Text), m_min, m_max, m_nDecimalPoint);
+                m_10Key.SetValue(m_cUtl.ConvertStr2Int(strNewText), m_min, m_max, m_nDecimalPoint);
             }
-            OnUpdateValue(cb.Text);
+            OnUpdateValue(strNewText);
         }
 
         private void cb_KeyDown(object sender, KeyEventArgs e)
