@@ -92,7 +92,7 @@ namespace XPSUI.Detail
 		    m_edText.ContextMenu = null;
             gridEdText.Children.Add( m_edText );
 
-            InstalledFontCollection installedFontCollection = new InstalledFontCollection();
+            using InstalledFontCollection installedFontCollection = new InstalledFontCollection();
             System.Drawing.FontFamily[] w_Families = installedFontCollection.Families;
             foreach( System.Drawing.FontFamily w_aFontFamily in w_Families ) {
                 ComboBoxItem cboItem = new System.Windows.Controls.ComboBoxItem();
@@ -977,20 +977,21 @@ namespace XPSUI.Detail
         }
 
         /// <summary>
-        /// Fits the paper rectangle to the campus height, keeping the paper aspect ratio, then
-        /// clamps it to the explicit square size set at first load. The canvas and inner grid copy
+        /// Fits the paper rectangle to the square campus size set at first load, keeping the paper
+        /// aspect ratio, since the campus may not be laid out at that size yet, then clamps it to
+        /// the campus side set explicitly at first load. The canvas and inner grid copy
         /// that size, so the clipping and the XY offsets use the page dimensions.
         /// </summary>
         private void CreateWMCampus( _SC_PRN_DRIVER cPrnDrv, out double width, out double height )
         {
             GetPaperInch( cPrnDrv, out width, out height );
             if( width > height ) {
-                rectImage.Width = gridImageCampus.ActualHeight;
-                rectImage.Height = gridImageCampus.ActualHeight * height / width;
+                rectImage.Width = m_fCampusSize;
+                rectImage.Height = m_fCampusSize * height / width;
             }
             else {
-                rectImage.Width = gridImageCampus.ActualHeight * width / height;
-                rectImage.Height = gridImageCampus.ActualHeight;
+                rectImage.Width = m_fCampusSize * width / height;
+                rectImage.Height = m_fCampusSize;
             }
 
             if( gridImageCampus.Width < rectImage.Width ) {
