@@ -977,10 +977,10 @@ namespace XPSUI.Detail
         }
 
         /// <summary>
-        /// Fits the paper rectangle to the square campus size set at first load, keeping the paper
-        /// aspect ratio, since the campus may not be laid out at that size yet, then clamps it to
-        /// the campus side set explicitly at first load. The canvas and inner grid copy
-        /// that size, so the clipping and the XY offsets use the page dimensions.
+        /// Fits the paper rectangle into the square campus side set at first load (m_fCampusSize),
+        /// keeping the paper aspect ratio; the campus's ActualHeight may not show that side until
+        /// the next layout. The clamps below leave such a rectangle as it is. The canvas and inner
+        /// grid copy that size, so the clipping and the XY offsets use the page dimensions.
         /// </summary>
         private void CreateWMCampus( _SC_PRN_DRIVER cPrnDrv, out double width, out double height )
         {
