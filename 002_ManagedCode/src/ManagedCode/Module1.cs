@@ -56,7 +56,7 @@ namespace ManagedCode
         /// <summary>
         /// Gives the first four letters of this module's file name, the prefix of its data files.
         /// </summary>
-        public static void ps(ref string szFileName)
+        public static void GetProjectName(ref string szFileName)
         {
             szFileName = Assembly.GetExecutingAssembly().GetModules()[0].Name.Substring(0, 4);
         }
@@ -65,7 +65,7 @@ namespace ManagedCode
         /// Gives the folder of this module, ending in a separator so that file names can be added on
         /// directly.
         /// </summary>
-        public static void pr(ref string szPath)
+        public static void GetModulePath(ref string szPath)
         {
             szPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (!szPath.EndsWith("\\"))

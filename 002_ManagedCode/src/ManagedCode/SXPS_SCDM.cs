@@ -334,25 +334,25 @@ namespace ManagedCode
 
         private short ConvertInchToPixel(short inch)
         {
-            double pow;
+            double pixel;
             switch (inch)
             {
                 case (short)E_SIZEINCH.A3:
-                    pow = (double)E_SIZEPIX.A3;
+                    pixel = (double)E_SIZEPIX.A3;
                     break;
                 case (short)E_SIZEINCH.A4:
-                    pow = (double)E_SIZEPIX.A4;
+                    pixel = (double)E_SIZEPIX.A4;
                     break;
                 case (short)E_SIZEINCH.POSTCARD:
-                    pow = (double)E_SIZEPIX.POSTCARD;
+                    pixel = (double)E_SIZEPIX.POSTCARD;
                     break;
                 default:
                     // Example with 600 at offset 126: 850 hundredths gives 600 * 8.5 = 5100
                     // pixels. Results above 32767 overflow the short cast.
-                    pow = (double)(Marshal.ReadInt16(m_pscdm, 126) * (inch / 100.0));
+                    pixel = (double)(Marshal.ReadInt16(m_pscdm, 126) * (inch / 100.0));
                     break;
             }
-            return (short)pow;
+            return (short)pixel;
         }
 
         /// <summary>
@@ -389,8 +389,8 @@ namespace ManagedCode
         public CXPS_SCDM()
         {
             string szFileName = null, szPath = null;
-            Module1.ps(ref szFileName);
-            Module1.pr(ref szPath);
+            Module1.GetProjectName(ref szFileName);
+            Module1.GetModulePath(ref szPath);
             // The file name is path plus name plus "UX.DAT" with no separator added, so the path
             // must end with one.
             m_strDatFilePath = szPath + szFileName + "UX.DAT";
