@@ -167,15 +167,20 @@ namespace XPSUI
         public bool InitUIValue()
         {
             int i, len, len2;
-            m_UIContextValue.nNup = new int[4] { 1, 2, 4, 6 };
-            m_UIContextValue.nOrient = new int[2] { 1, 2 };
-            m_UIContextValue.nDocStyle = new int[3] { 0, 1, 2 };
+            m_UIContextValue.nNup = new int[4] { (int)PV_NUP.nup_1, (int)PV_NUP.nup_2, (int)PV_NUP.nup_4, (int)PV_NUP.nup_6 };
+            m_UIContextValue.nOrient = new int[2] { (int)PV_ORIENT.ori_port, (int)PV_ORIENT.ori_land };
+            m_UIContextValue.nDocStyle = new int[3] {
+                (int)PV_DUPLEX.duplex_1sided, (int)PV_DUPLEX.duplex_2sided_b, (int)PV_DUPLEX.duplex_2sided_t };
             m_UIContextValue.nCopies = new int[10] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
             m_UIContextValue.nColorMode = new int[m_cSettings.GetPropSettings().nColorMode.Length];
             for (i = 0; i < m_cSettings.GetPropSettings().nColorMode.Length; i++)
                 m_UIContextValue.nColorMode[i] = (int)m_cSettings.GetPropSettings().nColorMode[i];
-            m_UIContextValue.nPaperSize = new int[12] { 8, 9, 11, 12, 13, 3, 1, 5, 7, 6, 14, 43 };
-            m_UIContextValue.nZoom = new int[2] { 0, 1 };
+            m_UIContextValue.nPaperSize = new int[12] {
+                (int)PV_PAPER.paper_a3, (int)PV_PAPER.paper_a4, (int)PV_PAPER.paper_a5,
+                (int)PV_PAPER.paper_b4, (int)PV_PAPER.paper_b5, (int)PV_PAPER.paper_ledger,
+                (int)PV_PAPER.paper_letter, (int)PV_PAPER.paper_legal, (int)PV_PAPER.paper_exective,
+                (int)PV_PAPER.paper_invoice, (int)PV_PAPER.paper_foolscap, (int)PV_PAPER.paper_jpn_post };
+            m_UIContextValue.nZoom = new int[2] { (int)PV_FTP.ftp_not, (int)PV_FTP.ftp_ftp };
             len = m_cSettings.GetPropSettings().nPSrc.Length;
             m_UIContextValue.nPaperSelection = new int[len];
             for (i = 0; i < len; i++)
@@ -184,19 +189,26 @@ namespace XPSUI
             m_UIContextValue.nOutput = new int[len2];
             for (i = 0; i < len2; i++)
                 m_UIContextValue.nOutput[i] = (int)m_cSettings.GetPropSettings().nOutput[i];
-            m_UIContextValue.nBindingEdge = new int[3] { 0, 1, 2 };
+            m_UIContextValue.nBindingEdge = new int[3] {
+                (int)PV_BINEDGE.binedge_left, (int)PV_BINEDGE.binedge_right, (int)PV_BINEDGE.binedge_top };
             m_UIContextValue.nMarginShiftMM = new int[4] { 0, 10, 20, 30 };
             m_UIContextValue.nMarginShiftInch = new int[4] { 0, 4, 8, 12 };
-            m_UIContextValue.nStaple = new int[4] { 0, 1, 5, 2 };
+            m_UIContextValue.nStaple = new int[4] {
+                (int)PV_STAPLE.staple_none, (int)PV_STAPLE.staple_1, (int)PV_STAPLE.staple_1_angle,
+                (int)PV_STAPLE.staple_2 };
             m_UIContextValue.nPunch = new int[2] { 0, 1 };
-            m_UIContextValue.nPunchHole = new int[5] { 0, 2, 3, 4, 6 };
+            m_UIContextValue.nPunchHole = new int[5] {
+                (int)PV_PUNCH_HOLE.punch_none, (int)PV_PUNCH_HOLE.punch_2holes, (int)PV_PUNCH_HOLE.punch_3holes,
+                (int)PV_PUNCH_HOLE.punch_4holes, (int)PV_PUNCH_HOLE.punch_4holesW };
             m_UIContextValue.nPrnMode = new int[m_cSettings.GetPropSettings().nPrnMode.Length];
             for (i = 0; i < m_cSettings.GetPropSettings().nPrnMode.Length; i++)
                 m_UIContextValue.nPrnMode[i] = (int)m_cSettings.GetPropSettings().nPrnMode[i];
             m_UIContextValue.nImageType = new int[m_cSettings.GetPropSettings().nImageType.Length];
             for (i = 0; i < m_cSettings.GetPropSettings().nImageType.Length; i++)
                 m_UIContextValue.nImageType[i] = (int)m_cSettings.GetPropSettings().nImageType[i];
-            m_UIContextValue.nRetention = new int[4] { 0, 2, 1, 3 };
+            m_UIContextValue.nRetention = new int[4] {
+                (int)PV_RETENTION.retention_normal, (int)PV_RETENTION.retention_hold_before,
+                (int)PV_RETENTION.retention_hold_after, (int)PV_RETENTION.retention_sample };
             return true;
         }
 

@@ -745,9 +745,9 @@ namespace XPSUI
             // the only value that mono devices allow.
             m_PropSettings.cDefault.nImageType = PV_DOCTYPE.doctype_std;
 
-			// The first entry is the enum's zero value. The list always has three entries, so
-			// print mode is never hidden for being the only choice.
-			m_PropSettings.nPrnMode = new PV_PRNMODE[3] { default(PV_PRNMODE), PV_PRNMODE.prnmode_high, PV_PRNMODE.prnmode_fine };
+			// The list always has three entries, so print mode is never hidden for being the only
+			// choice.
+			m_PropSettings.nPrnMode = new PV_PRNMODE[3] { PV_PRNMODE.prnmode_std, PV_PRNMODE.prnmode_high, PV_PRNMODE.prnmode_fine };
 			m_PropSettings.cDefault.nPrnMode = PV_PRNMODE.prnmode_high;
 
 			//--- 排紙方法

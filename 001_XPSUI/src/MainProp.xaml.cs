@@ -43,8 +43,8 @@ namespace XPSUI
         private TextBlock m_txtUserSettingsValue;
 
         /// <summary>
-        /// 200 stands for the factory default preset; 0 up to the preset count minus one index
-        /// saved presets; 100 is set when the current settings match neither.
+        /// us_factory stands for the factory default preset; 0 up to the preset count minus one
+        /// index saved presets; us_untitled is set when the current settings match neither.
         /// </summary>
         private Int32 m_nUserSettingNumber;
 
@@ -418,7 +418,7 @@ namespace XPSUI
         {
             if (_DetailBase != null)
             {
-                return (UserControl)_DetailBase.GetWatermarksDlg();
+                return _DetailBase.GetWatermarksDlg();
             }
 
             return null;
@@ -536,15 +536,15 @@ namespace XPSUI
             //現在の設定値がファクトリデフォルトと同じならファクトリデフォルトの設定
             if (_UserSettings.CheckEqual(CurrentSettings, DriverSettings))
             {
-                _UserSettings.GetSettingName(200, ref wszName);
-                m_nUserSettingNumber = 200;
+                _UserSettings.GetSettingName((int)PV_USER_SETTING.us_factory, ref wszName);
+                m_nUserSettingNumber = (int)PV_USER_SETTING.us_factory;
             }
             else//違うならユーザ設定値を総当たり
             {
-                m_nUserSettingNumber = 100;
+                m_nUserSettingNumber = (int)PV_USER_SETTING.us_untitled;
                 _SC_PRN_DRIVER UserDriverSettings = new _SC_PRN_DRIVER();
-                // The first matching preset wins. If nothing matches, the number stays 100 and the
-                // name stays empty.
+                // The first matching preset wins. If nothing matches, the number stays us_untitled
+                // and the name stays empty.
                 for (int i = 0, max = _UserSettings.GetCount(); i < max; ++i)
                 {
                     _UserSettings.GetSetting(i, ref UserDriverSettings);
@@ -601,12 +601,12 @@ namespace XPSUI
             /*ファクトリーデフォルト*/
             item = new MenuItem();
             item.FontSize = this.FontSize;
-            // The factory default always comes first in the menu and is tagged 200, the same
-            // number ClickContextMenu checks.
-            _UserSettings.GetSettingName(200, ref strTmp);
+            // The factory default always comes first in the menu and is tagged us_factory, the
+            // same number ClickContextMenu checks.
+            _UserSettings.GetSettingName((int)PV_USER_SETTING.us_factory, ref strTmp);
             item.Header = strTmp;
             item.Click += new RoutedEventHandler(ClickContextMenu);
-            item.Tag = 200;
+            item.Tag = (int)PV_USER_SETTING.us_factory;
             cm.Items.Add(item);
 
             int nMax;
@@ -650,7 +650,7 @@ namespace XPSUI
             // The array must be allocated before the fill-by-reference calls.
             DriverSettings.Watermark.WM = new _SC_WATERMARK_MEMBER[DefaultDriverSettings.Watermark.WM.Length ];
             /*ファクトリーデフォルトを適用する*/
-            if (nTmp == 200)
+            if (nTmp == (int)PV_USER_SETTING.us_factory)
             {
                 m_cSettings.GetFactoryDefault(ref DriverSettings);
             }

@@ -537,7 +537,7 @@ namespace XPSUI
 
                             // The paper-direction half is applied only to the duplex styles listed
                             // here. Booklet styles already chose their half by orientation above.
-                            if (m_cPrnDrv.nDocStyle == 0 ||
+                            if (m_cPrnDrv.nDocStyle == PV_DUPLEX.duplex_1sided ||
                                 m_cPrnDrv.nDocStyle == PV_DUPLEX.duplex_2sided_b ||
                                 m_cPrnDrv.nDocStyle == PV_DUPLEX.duplex_2sided_t)
                             {
@@ -706,8 +706,7 @@ namespace XPSUI
 									  "bmp4233" // pamph RTOL
 								  };
 
-            string[] myResArray = null;
-            myResArray = strResID;
+            string[] myResArray = strResID;
 
             Thickness[] resTArray = { new Thickness(150, 74, 0, 0), // 1sided
 									  new Thickness(150, 73, 0, 0),  // 2side B LTOR
@@ -725,8 +724,7 @@ namespace XPSUI
 										  new Thickness(150, 73, 0, 0)  // Pamph RTOL
                                         };
 
-            Thickness[] myResArrayT = null;
-            myResArrayT = resTArray;
+            Thickness[] myResArrayT = resTArray;
 
             if (m_cPrnDrv.ImgOrient.nImgOrient == PV_ORIENT.ori_land)
             {

@@ -516,9 +516,9 @@ namespace XPSUI
 
             // ディテール 設定反映
             int i;
-            // All detail pages for setting indices 0 to 20 are refreshed, because one change such
-            // as a duplex combination can alter other settings.
-            for (i = 0; i < 21; i++)
+            // All detail pages for the settings before SETTING_LAST are refreshed, because one
+            // change such as a duplex combination can alter other settings.
+            for (i = 0; i < (int)K_DETAIL_SETTING.SETTING_LAST; i++)
             {
                 m_cMainProp.UpdateContents((K_DETAIL_SETTING)i);
             }

@@ -134,10 +134,11 @@ namespace XPSUI
             // Sizes the factory watermark array to match the driver defaults, so Initialize can
             // copy into it entry by entry.
             this.m_cFactory.cPrnDrv.Watermark.WM = new _SC_WATERMARK_MEMBER[defaultSettings.Watermark.WM.Length];
-            // Tags 100 and 200 mark the Untitled and Factory buttons. Preset buttons carry their
-            // slot index 0 to 29, so these values can never clash with a slot.
-            this.btnUntitled.Tag = 100;
-            this.btnFactory.Tag = 200;
+            // Tags us_untitled (100) and us_factory (200) mark the Untitled and Factory buttons.
+            // Preset buttons carry their slot index 0 to 29, so these values can never clash with a
+            // slot.
+            this.btnUntitled.Tag = (int)PV_USER_SETTING.us_untitled;
+            this.btnFactory.Tag = (int)PV_USER_SETTING.us_factory;
             this.regkey_prn = this.m_cSettings.GetPrinterName();
         }
 
@@ -186,8 +187,8 @@ namespace XPSUI
         }
 
         /// <summary>
-        /// nButtonNumber is 100 for the current settings, 200 for factory defaults, or a preset
-        /// slot index. Any other value indexes m_cUserSettings directly.
+        /// nButtonNumber is us_untitled for the current settings, us_factory for factory defaults,
+        /// or a preset slot index. Any other value indexes m_cUserSettings directly.
         /// </summary>
         public void Initialize(int nButtonNumber) {
             this.m_nButtonNumber = nButtonNumber;
@@ -221,9 +222,9 @@ namespace XPSUI
             // btn_Checked, which fills the name box and the list.
             this.MakeButton();
             this.btnUntitled.Visibility = Visibility.Visible;
-            if (100 == nButtonNumber) {
+            if ((int)PV_USER_SETTING.us_untitled == nButtonNumber) {
                 this.btnUntitled.IsChecked = true;
-            } else if (200 == nButtonNumber) {
+            } else if ((int)PV_USER_SETTING.us_factory == nButtonNumber) {
                 this.btnFactory.IsChecked = true;
                 // Untitled is hidden unless it is the starting selection; DeleteButton_Click shows
                 // it again.
@@ -269,7 +270,7 @@ namespace XPSUI
                     this.m_cUserSettings[i].btn.Visibility = Visibility.Collapsed;
                 }
             }
-            if (this.m_nButtonNumber == 200) {
+            if (this.m_nButtonNumber == (int)PV_USER_SETTING.us_factory) {
                 this.gridSettingName.Visibility = Visibility.Collapsed;
             } else {
                 this.gridSettingName.Visibility = Visibility.Visible;
@@ -278,7 +279,7 @@ namespace XPSUI
             // For a selected preset, Save (shown as Update) appears only after the name was
             // edited, and only when the new name matches no existing preset. An edit that collides
             // with another preset's name hides it.
-            if ((this.m_nButtonNumber != 100) && (this.m_nButtonNumber != 200)) {
+            if ((this.m_nButtonNumber != (int)PV_USER_SETTING.us_untitled) && (this.m_nButtonNumber != (int)PV_USER_SETTING.us_factory)) {
                 if (!this.m_bChangeSettingName) {
                     this.btnSave.Visibility = Visibility.Collapsed;
                 } else if (this.m_nTotalCount != this.GetIndex(this.m_edSettingName.Text)) {
@@ -294,7 +295,7 @@ namespace XPSUI
                 this.btnSave.Visibility = Visibility.Collapsed;
             }
             this.btnDel.Visibility = Visibility.Visible;
-            if ((this.m_nButtonNumber == 100) || (this.m_nButtonNumber == 200)) {
+            if ((this.m_nButtonNumber == (int)PV_USER_SETTING.us_untitled) || (this.m_nButtonNumber == (int)PV_USER_SETTING.us_factory)) {
                 this.btnDel.Visibility = Visibility.Collapsed;
             } else if (this.m_bChangeSettingName) {
                 this.btnDel.Visibility = Visibility.Collapsed;
@@ -306,11 +307,11 @@ namespace XPSUI
 
         private void OKButton_Click(object sender, RoutedEventArgs e) {
             // Current settings are already active, so only the tab is switched back.
-            if (this.m_nButtonNumber == 100) {
-                this.m_cMainProp.UserSettingsButtonContents(100);
+            if (this.m_nButtonNumber == (int)PV_USER_SETTING.us_untitled) {
+                this.m_cMainProp.UserSettingsButtonContents((int)PV_USER_SETTING.us_untitled);
                 this.m_cMainProp.ShowTabAndSettings(1);
             } else {
-                if (this.m_nButtonNumber == 200) {
+                if (this.m_nButtonNumber == (int)PV_USER_SETTING.us_factory) {
                     this.m_cSettings.SetPrinterSettings(this.m_cFactory.cPrnDrv);
                     this.m_cMainProp._SettingsField.UpdateButtonString(this.m_cFactory.cPrnDrv);
                 } else {
@@ -356,10 +357,10 @@ namespace XPSUI
             RadioButton source = (RadioButton) e.Source;
             this.m_nButtonNumber = (int) source.Tag;
             _SC_PRN_DRIVER sc_prn_driver;
-            if (100 == this.m_nButtonNumber) {
+            if ((int)PV_USER_SETTING.us_untitled == this.m_nButtonNumber) {
                 this.m_edSettingName.Text = this.m_strUntitled;
                 sc_prn_driver = this.m_cUntitled.cPrnDrv;
-            } else if (200 == this.m_nButtonNumber) {
+            } else if ((int)PV_USER_SETTING.us_factory == this.m_nButtonNumber) {
                 this.m_edSettingName.Text = this.m_strFactory;
                 sc_prn_driver = this.m_cFactory.cPrnDrv;
             } else {
@@ -421,7 +422,7 @@ namespace XPSUI
 
         private void SettingName_TextChanged(object sender, TextChangedEventArgs e) {
             // Untitled and Factory names are fixed labels, so editing them never marks a rename.
-            if ((this.m_nButtonNumber != 100) && (this.m_nButtonNumber != 200)) {
+            if ((this.m_nButtonNumber != (int)PV_USER_SETTING.us_untitled) && (this.m_nButtonNumber != (int)PV_USER_SETTING.us_factory)) {
                 if (this.m_cUserSettings[this.m_nButtonNumber].strSettingName != this.m_edSettingName.Text) {
                     this.m_bChangeSettingName = true;
                 }
@@ -436,14 +437,14 @@ namespace XPSUI
         /// </summary>
         private void SaveButton_Click(object sender, RoutedEventArgs e) {
             int index;
-            if (this.m_nButtonNumber == 100) {
+            if (this.m_nButtonNumber == (int)PV_USER_SETTING.us_untitled) {
                 index = this.GetIndex(this.m_edSettingName.Text);
                 if (index == this.m_nTotalCount) {
                     this.m_nTotalCount++;
                 }
                 this.m_cUserSettings[index].cPrnDrv = this.m_cUntitled.cPrnDrv;
             } else {
-                if (this.m_nButtonNumber == 200) {
+                if (this.m_nButtonNumber == (int)PV_USER_SETTING.us_factory) {
                     return;
                 }
                 index = this.m_nButtonNumber;
@@ -470,14 +471,14 @@ namespace XPSUI
         /// Selecting Factory leaves the caption as it was.
         /// </summary>
         private void ChangeSaveUpdateContents() {
-            if (this.m_nButtonNumber == 100) {
+            if (this.m_nButtonNumber == (int)PV_USER_SETTING.us_untitled) {
                 int index = this.GetIndex(this.m_edSettingName.Text);
                 if (index == this.m_nTotalCount) {
                     this.btnSave.Content = this.m_cUtl.GetString("BTN_USERSET_SAVE");
                 } else {
                     this.btnSave.Content = this.m_cUtl.GetString("BTN_USERSET_UPDATE");
                 }
-            } else if (this.m_nButtonNumber != 200) {
+            } else if (this.m_nButtonNumber != (int)PV_USER_SETTING.us_factory) {
                 this.btnSave.Content = this.m_cUtl.GetString("BTN_USERSET_UPDATE");
             }
         }
@@ -530,7 +531,7 @@ namespace XPSUI
         /// missing key means no presets.
         /// </summary>
         public int GetCount() {
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(regkey_software + this.regkey_prn + "\\UserSettings");
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(regkey_software + this.regkey_prn + regkey_usersettings);
             if (key == null) {
                 return 0;
             }
@@ -547,42 +548,42 @@ namespace XPSUI
         /// must be DWORDs, because each one is unboxed as int.
         /// </summary>
         public bool GetSetting(int nNumber, ref _SC_PRN_DRIVER cPrnDrv) {
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(regkey_software + this.regkey_prn + "\\UserSettings\\" + nNumber.ToString());
-            cPrnDrv.Nup.nNup = (PV_NUP) key.GetValue("Nup", 1);
-            cPrnDrv.Nup.bBorder = System.Convert.ToBoolean((int) key.GetValue("Nup_Border", 0));
-            cPrnDrv.Nup.nOrder = (PV_NUPORDER) key.GetValue("Nup_Order", PV_NUPORDER.nup_order_none);
-            cPrnDrv.Zoom.nFTP = (PV_FTP) key.GetValue("Zoom", 0);
-            cPrnDrv.Zoom.nZoom = (int) key.GetValue("Zoom_Parcent", 100);
-            cPrnDrv.Zoom.nZoomPaper = (PV_PAPER) key.GetValue("Zoom_Paper", PV_PAPER.paper_letter);
-            cPrnDrv.ImgOrient.nImgOrient = (PV_ORIENT) key.GetValue("Orientation", PV_ORIENT.ori_port);
-            cPrnDrv.ImgOrient.bRot180 = System.Convert.ToBoolean((int) key.GetValue("Orientation_Rot180", 0));
-            cPrnDrv.nDocStyle = (PV_DUPLEX) key.GetValue("DocumentStyle", PV_DUPLEX.duplex_1sided);
-            cPrnDrv.Copies.nCopies = (int) key.GetValue("Copies", 1);
-            cPrnDrv.Copies.bCollate = System.Convert.ToBoolean((int) key.GetValue("Copies_Collate", 0));
-            cPrnDrv.nColorMode = (PV_COLMODE) key.GetValue("ColorMode", PV_COLMODE.colmode_auto);
-            cPrnDrv.Paper.nPaperSize = (PV_PAPER) key.GetValue("PaperSize", PV_PAPER.paper_letter);
-            cPrnDrv.Paper.nCusUnit = (PV_UNIT) key.GetValue("PaperSize_Unit", PV_UNIT.unit_inch);
-            cPrnDrv.Paper.nCusWidth = (int) key.GetValue("PaperSize_Width", 0);
-            cPrnDrv.Paper.nCusLength = (int) key.GetValue("PaperSize_Length", 0);
-            cPrnDrv.Paper.nPaperSrc = (PV_PSRC) key.GetValue("PaperSource", PV_PSRC.psrc_auto);
-            cPrnDrv.Paper.nPaperType = (PV_PTYPE) key.GetValue("PaperType", PV_PTYPE.ptype_auto);
-            cPrnDrv.nOutput = (PV_OUTTRAY) key.GetValue("Output", PV_OUTTRAY.outtray_auto);
-            cPrnDrv.nBindingEdge = (PV_BINEDGE) key.GetValue("BindingEdge", PV_BINEDGE.binedge_left);
-            cPrnDrv.Margin.nMargin = (int) key.GetValue("MarginShift", 0);
-            cPrnDrv.Margin.nUnit = (PV_UNIT) key.GetValue("MarginShift_Unit", PV_UNIT.unit_inch);
-            cPrnDrv.nStaple = (PV_STAPLE) key.GetValue("Staple", PV_STAPLE.staple_none);
-            cPrnDrv.Punch.bPunch = System.Convert.ToBoolean((int) key.GetValue("Punch", 0));
-            cPrnDrv.Punch.nPunchHole = (PV_PUNCH_HOLE) key.GetValue("PunchHole", 0);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(regkey_software + this.regkey_prn + regkey_usersettings + "\\" + nNumber.ToString());
+            cPrnDrv.Nup.nNup = (PV_NUP) key.GetValue(key_Nup, PV_NUP.nup_1);
+            cPrnDrv.Nup.bBorder = System.Convert.ToBoolean((int) key.GetValue(key_Nup_Border, 0));
+            cPrnDrv.Nup.nOrder = (PV_NUPORDER) key.GetValue(key_Nup_Order, PV_NUPORDER.nup_order_none);
+            cPrnDrv.Zoom.nFTP = (PV_FTP) key.GetValue(key_Zoom, PV_FTP.ftp_not);
+            cPrnDrv.Zoom.nZoom = (int) key.GetValue(key_Zoom_Parcent, 100);
+            cPrnDrv.Zoom.nZoomPaper = (PV_PAPER) key.GetValue(key_Zoom_Paper, PV_PAPER.paper_letter);
+            cPrnDrv.ImgOrient.nImgOrient = (PV_ORIENT) key.GetValue(key_Orientation, PV_ORIENT.ori_port);
+            cPrnDrv.ImgOrient.bRot180 = System.Convert.ToBoolean((int) key.GetValue(key_Orientation_Rot180, 0));
+            cPrnDrv.nDocStyle = (PV_DUPLEX) key.GetValue(key_DocumentStyle, PV_DUPLEX.duplex_1sided);
+            cPrnDrv.Copies.nCopies = (int) key.GetValue(key_Copies, 1);
+            cPrnDrv.Copies.bCollate = System.Convert.ToBoolean((int) key.GetValue(key_Copies_Collate, 0));
+            cPrnDrv.nColorMode = (PV_COLMODE) key.GetValue(key_ColorMode, PV_COLMODE.colmode_auto);
+            cPrnDrv.Paper.nPaperSize = (PV_PAPER) key.GetValue(key_PaperSize, PV_PAPER.paper_letter);
+            cPrnDrv.Paper.nCusUnit = (PV_UNIT) key.GetValue(key_PaperSize_Unit, PV_UNIT.unit_inch);
+            cPrnDrv.Paper.nCusWidth = (int) key.GetValue(key_PaperSize_Width, 0);
+            cPrnDrv.Paper.nCusLength = (int) key.GetValue(key_PaperSize_Length, 0);
+            cPrnDrv.Paper.nPaperSrc = (PV_PSRC) key.GetValue(key_PaperSource, PV_PSRC.psrc_auto);
+            cPrnDrv.Paper.nPaperType = (PV_PTYPE) key.GetValue(key_PaperType, PV_PTYPE.ptype_auto);
+            cPrnDrv.nOutput = (PV_OUTTRAY) key.GetValue(key_Output, PV_OUTTRAY.outtray_auto);
+            cPrnDrv.nBindingEdge = (PV_BINEDGE) key.GetValue(key_BindingEdge, PV_BINEDGE.binedge_left);
+            cPrnDrv.Margin.nMargin = (int) key.GetValue(key_MarginShift, 0);
+            cPrnDrv.Margin.nUnit = (PV_UNIT) key.GetValue(key_MarginShift_Unit, PV_UNIT.unit_inch);
+            cPrnDrv.nStaple = (PV_STAPLE) key.GetValue(key_Staple, PV_STAPLE.staple_none);
+            cPrnDrv.Punch.bPunch = System.Convert.ToBoolean((int) key.GetValue(key_Punch, 0));
+            cPrnDrv.Punch.nPunchHole = (PV_PUNCH_HOLE) key.GetValue(key_PunchHole, PV_PUNCH_HOLE.punch_none);
             // A preset saved with punching on but no hole count gets two holes, so punching never
             // has zero holes.
-            if (cPrnDrv.Punch.bPunch && (cPrnDrv.Punch.nPunchHole == 0)) {
+            if (cPrnDrv.Punch.bPunch && (cPrnDrv.Punch.nPunchHole == PV_PUNCH_HOLE.punch_none)) {
                 cPrnDrv.Punch.nPunchHole = PV_PUNCH_HOLE.punch_2holes;
             }
-            cPrnDrv.nImageType = (PV_DOCTYPE) key.GetValue("ImageType", PV_DOCTYPE.doctype_std);
-            cPrnDrv.nPrnMode = (PV_PRNMODE) key.GetValue("PrintMode", PV_PRNMODE.prnmode_std);
-            cPrnDrv.Retention.nRetention = (PV_RETENTION) key.GetValue("Retention", PV_RETENTION.retention_normal);
-            cPrnDrv.Retention.nFolder = (PV_DOCFILE) key.GetValue("Retention_DocumentFiling", PV_DOCFILE.docfile_main);
-            cPrnDrv.Watermark.nWatermark = (PV_WM) key.GetValue("Watermark", PV_WM.wm_none);
+            cPrnDrv.nImageType = (PV_DOCTYPE) key.GetValue(key_ImageType, PV_DOCTYPE.doctype_std);
+            cPrnDrv.nPrnMode = (PV_PRNMODE) key.GetValue(key_PrintMode, PV_PRNMODE.prnmode_std);
+            cPrnDrv.Retention.nRetention = (PV_RETENTION) key.GetValue(key_Retention, PV_RETENTION.retention_normal);
+            cPrnDrv.Retention.nFolder = (PV_DOCFILE) key.GetValue(key_Retention_DocumentFiling, PV_DOCFILE.docfile_main);
+            cPrnDrv.Watermark.nWatermark = (PV_WM) key.GetValue(key_Watermark, PV_WM.wm_none);
             key.Close();
             // Margin adjustment for the property UI is applied after reading, so loaded presets
             // match what the UI expects.
@@ -591,16 +592,16 @@ namespace XPSUI
         }
 
         /// <summary>
-        /// 100 and 200 are not registry slots; they map to an empty name and the localized factory
-        /// label.
+        /// us_untitled and us_factory are not registry slots; they map to an empty name and the
+        /// localized factory label.
         /// </summary>
         public bool GetSettingName(int nNumber, ref string strSettingName) {
-            if (nNumber == 100) {
+            if (nNumber == (int)PV_USER_SETTING.us_untitled) {
                 strSettingName = "";
-            } else if (nNumber == 200) {
+            } else if (nNumber == (int)PV_USER_SETTING.us_factory) {
                 strSettingName = this.m_cUtl.GetString("BTN_USERSET_FACTORYDEF");
             } else {
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(regkey_software + this.regkey_prn + "\\UserSettings\\" + nNumber.ToString());
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(regkey_software + this.regkey_prn + regkey_usersettings + "\\" + nNumber.ToString());
                 strSettingName = (string) key.GetValue("title");
                 key.Close();
             }
@@ -614,44 +615,44 @@ namespace XPSUI
         /// </summary>
         private void SaveSettings() {
             try {
-                Registry.CurrentUser.DeleteSubKeyTree(regkey_software + this.regkey_prn + "\\UserSettings");
+                Registry.CurrentUser.DeleteSubKeyTree(regkey_software + this.regkey_prn + regkey_usersettings);
             } catch (Exception) {
             }
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + "\\UserSettings");
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + regkey_usersettings);
             if (key != null) {
                 for (int i = 0; i < this.m_nTotalCount; i++) {
-                    RegistryKey key2 = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + "\\UserSettings\\" + i.ToString());
+                    RegistryKey key2 = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + regkey_usersettings + "\\" + i.ToString());
                     key2.SetValue("title", this.m_cUserSettings[i].strSettingName);
-                    key2.SetValue("Nup", (int) this.m_cUserSettings[i].cPrnDrv.Nup.nNup);
-                    key2.SetValue("Nup_Border", System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Nup.bBorder));
-                    key2.SetValue("Nup_Order", (int) this.m_cUserSettings[i].cPrnDrv.Nup.nOrder);
-                    key2.SetValue("Zoom", (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nFTP);
-                    key2.SetValue("Zoom_Parcent", this.m_cUserSettings[i].cPrnDrv.Zoom.nZoom);
-                    key2.SetValue("Zoom_Paper", (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nZoomPaper);
-                    key2.SetValue("Orientation", (int) this.m_cUserSettings[i].cPrnDrv.ImgOrient.nImgOrient);
-                    key2.SetValue("Orientation_Rot180", System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.ImgOrient.bRot180));
-                    key2.SetValue("DocumentStyle", (int) this.m_cUserSettings[i].cPrnDrv.nDocStyle);
-                    key2.SetValue("Copies", this.m_cUserSettings[i].cPrnDrv.Copies.nCopies);
-                    key2.SetValue("Copies_Collate", System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Copies.bCollate));
-                    key2.SetValue("ColorMode", (int) this.m_cUserSettings[i].cPrnDrv.nColorMode);
-                    key2.SetValue("PaperSize", (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSize);
-                    key2.SetValue("PaperSize_Unit", (int) this.m_cUserSettings[i].cPrnDrv.Paper.nCusUnit);
-                    key2.SetValue("PaperSize_Width", this.m_cUserSettings[i].cPrnDrv.Paper.nCusWidth);
-                    key2.SetValue("PaperSize_Length", this.m_cUserSettings[i].cPrnDrv.Paper.nCusLength);
-                    key2.SetValue("PaperSource", (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSrc);
-                    key2.SetValue("PaperType", (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperType);
-                    key2.SetValue("Output", (int) this.m_cUserSettings[i].cPrnDrv.nOutput);
-                    key2.SetValue("BindingEdge", (int) this.m_cUserSettings[i].cPrnDrv.nBindingEdge);
-                    key2.SetValue("MarginShift", this.m_cUserSettings[i].cPrnDrv.Margin.nMargin);
-                    key2.SetValue("MarginShift_Unit", (int) this.m_cUserSettings[i].cPrnDrv.Margin.nUnit);
-                    key2.SetValue("Staple", (int) this.m_cUserSettings[i].cPrnDrv.nStaple);
-                    key2.SetValue("Punch", System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Punch.bPunch));
-                    key2.SetValue("PunchHole", (int) this.m_cUserSettings[i].cPrnDrv.Punch.nPunchHole);
-                    key2.SetValue("ImageType", (int) this.m_cUserSettings[i].cPrnDrv.nImageType);
-                    key2.SetValue("PrintMode", (int) this.m_cUserSettings[i].cPrnDrv.nPrnMode);
-                    key2.SetValue("Retention", (int) this.m_cUserSettings[i].cPrnDrv.Retention.nRetention);
-                    key2.SetValue("Retention_DocumentFiling", (int) this.m_cUserSettings[i].cPrnDrv.Retention.nFolder);
-                    key2.SetValue("Watermark", (int) this.m_cUserSettings[i].cPrnDrv.Watermark.nWatermark);
+                    key2.SetValue(key_Nup, (int) this.m_cUserSettings[i].cPrnDrv.Nup.nNup);
+                    key2.SetValue(key_Nup_Border, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Nup.bBorder));
+                    key2.SetValue(key_Nup_Order, (int) this.m_cUserSettings[i].cPrnDrv.Nup.nOrder);
+                    key2.SetValue(key_Zoom, (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nFTP);
+                    key2.SetValue(key_Zoom_Parcent, this.m_cUserSettings[i].cPrnDrv.Zoom.nZoom);
+                    key2.SetValue(key_Zoom_Paper, (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nZoomPaper);
+                    key2.SetValue(key_Orientation, (int) this.m_cUserSettings[i].cPrnDrv.ImgOrient.nImgOrient);
+                    key2.SetValue(key_Orientation_Rot180, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.ImgOrient.bRot180));
+                    key2.SetValue(key_DocumentStyle, (int) this.m_cUserSettings[i].cPrnDrv.nDocStyle);
+                    key2.SetValue(key_Copies, this.m_cUserSettings[i].cPrnDrv.Copies.nCopies);
+                    key2.SetValue(key_Copies_Collate, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Copies.bCollate));
+                    key2.SetValue(key_ColorMode, (int) this.m_cUserSettings[i].cPrnDrv.nColorMode);
+                    key2.SetValue(key_PaperSize, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSize);
+                    key2.SetValue(key_PaperSize_Unit, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nCusUnit);
+                    key2.SetValue(key_PaperSize_Width, this.m_cUserSettings[i].cPrnDrv.Paper.nCusWidth);
+                    key2.SetValue(key_PaperSize_Length, this.m_cUserSettings[i].cPrnDrv.Paper.nCusLength);
+                    key2.SetValue(key_PaperSource, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSrc);
+                    key2.SetValue(key_PaperType, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperType);
+                    key2.SetValue(key_Output, (int) this.m_cUserSettings[i].cPrnDrv.nOutput);
+                    key2.SetValue(key_BindingEdge, (int) this.m_cUserSettings[i].cPrnDrv.nBindingEdge);
+                    key2.SetValue(key_MarginShift, this.m_cUserSettings[i].cPrnDrv.Margin.nMargin);
+                    key2.SetValue(key_MarginShift_Unit, (int) this.m_cUserSettings[i].cPrnDrv.Margin.nUnit);
+                    key2.SetValue(key_Staple, (int) this.m_cUserSettings[i].cPrnDrv.nStaple);
+                    key2.SetValue(key_Punch, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Punch.bPunch));
+                    key2.SetValue(key_PunchHole, (int) this.m_cUserSettings[i].cPrnDrv.Punch.nPunchHole);
+                    key2.SetValue(key_ImageType, (int) this.m_cUserSettings[i].cPrnDrv.nImageType);
+                    key2.SetValue(key_PrintMode, (int) this.m_cUserSettings[i].cPrnDrv.nPrnMode);
+                    key2.SetValue(key_Retention, (int) this.m_cUserSettings[i].cPrnDrv.Retention.nRetention);
+                    key2.SetValue(key_Retention_DocumentFiling, (int) this.m_cUserSettings[i].cPrnDrv.Retention.nFolder);
+                    key2.SetValue(key_Watermark, (int) this.m_cUserSettings[i].cPrnDrv.Watermark.nWatermark);
                     key2.Close();
                 }
                 // The count is written after all the slots.
@@ -744,7 +745,7 @@ namespace XPSUI
             if (cPrnDrv1.Retention.nRetention != cPrnDrv2.Retention.nRetention) {
                 return false;
             }
-            if ((((int) cPrnDrv1.Retention.nRetention) != 0) && (cPrnDrv1.Retention.nFolder != cPrnDrv2.Retention.nFolder)) {
+            if ((cPrnDrv1.Retention.nRetention != PV_RETENTION.retention_normal) && (cPrnDrv1.Retention.nFolder != cPrnDrv2.Retention.nFolder)) {
                 return false;
             }
             if (cPrnDrv1.Watermark.nWatermark != cPrnDrv2.Watermark.nWatermark) {

@@ -243,10 +243,10 @@ namespace XPSUI
 
 		public void GetFactoryDefault( ref _SC_PRN_DRIVER cPrnDrv )
 		{
-			// Paper size is reset first, ahead of the numbered pass. The loop covers enum values 0
-			// to 20 only, so any setting numbered 21 or above is not reset here.
+			// Paper size is reset first, ahead of the numbered pass. The loop stops before
+			// SETTING_LAST, so SETTING_BLANK and any setting numbered past it are not reset here.
 			GetFactoryDefault( K_DETAIL_SETTING.PAPER_SIZE , ref cPrnDrv ) ;
-			for( int nSetting = 0 ; nSetting < 21 ; nSetting ++ )
+			for( int nSetting = 0 ; nSetting < ( int )K_DETAIL_SETTING.SETTING_LAST ; nSetting ++ )
 			{
 				GetFactoryDefault( ( K_DETAIL_SETTING )nSetting , ref cPrnDrv ) ;
 			}
@@ -600,14 +600,14 @@ namespace XPSUI
 		{
 			m_nTab = K_TAB.HOME ;
 			// The position in this array is the tab button number, which matches the slot index in
-			// CSettings. Index 4 holds the enum's default value.
+			// CSettings. Index 4 holds the job-handling tab.
 			m_nTabButtonList = new K_TAB[]
 			{
 				K_TAB.HOME ,
 				K_TAB.PAPER ,
 				K_TAB.FINISHINGS ,
 				K_TAB.IMAGEQUALITY ,
-				default( K_TAB ) ,
+				K_TAB.JOBHANDLING ,
 				K_TAB.WATERMARKS
 			} ;
 		}

@@ -341,11 +341,11 @@ namespace XPSUI.Detail
 		private void DefaultsButton_Click(object sender, RoutedEventArgs e)
 		{
 			_SC_PRN_DRIVER pd = m_cSettings.GetPrinterSettings();
-			// Only the group of the current setting is reset, but all 21 settings are refreshed
+			// Only the group of the current setting is reset, but all settings are refreshed
 			// below, because a reset can change what the other panels show.
 			m_cSettings.InitSettings(m_StoreSetting, ref pd);
 			//gridを更新
-			for (int i = 0; i < 21; i++) {
+			for (int i = 0; i < (int)K_DETAIL_SETTING.SETTING_LAST; i++) {
 				m_cMainProp.UpdateContents((K_DETAIL_SETTING)i);
 			}
 			m_cMainProp._SettingsField.HideButton();
@@ -490,7 +490,7 @@ namespace XPSUI.Detail
 		}
 		public void UpdateContents(UserControl CallDlg) {
             //全ダイアログの更新
-            for (int i = 0; i < 21; i++) {
+            for (int i = 0; i < (int)K_DETAIL_SETTING.SETTING_LAST; i++) {
                 UpdateContents((K_DETAIL_SETTING)i);
 
                 Button Btn = GetButton((K_DETAIL_SETTING)i);

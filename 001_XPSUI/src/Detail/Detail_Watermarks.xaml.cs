@@ -96,7 +96,7 @@ namespace XPSUI.Detail
             System.Drawing.FontFamily[] w_Families = installedFontCollection.Families;
             foreach( System.Drawing.FontFamily w_aFontFamily in w_Families ) {
                 ComboBoxItem cboItem = new System.Windows.Controls.ComboBoxItem();
-                cboItem.Content = w_aFontFamily.Name.ToString();
+                cboItem.Content = w_aFontFamily.Name;
                 cbFont.Items.Add( cboItem );
             }
 
@@ -329,8 +329,8 @@ namespace XPSUI.Detail
 
         private void ChangeMimic_Text( _SC_PRN_DRIVER cPrnDrv )
         {
-            // Index 0 means no watermark, so the preview is blanked.
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            // No watermark is chosen, so the preview is blanked.
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 ctrStrImage.Text = "";
                 return;
             }
@@ -396,7 +396,7 @@ namespace XPSUI.Detail
 
         private void ChangeMimic_Font( _SC_PRN_DRIVER cPrnDrv )
         {
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -437,8 +437,8 @@ namespace XPSUI.Detail
         /// <summary>
         /// Classifies a colour by which channels are saturated at 255, and the first test wins.
         /// Grey, where all channels are equal, counts as black, so pure white (255,255,255) is
-        /// index 0 rather than yellow. Returns -1 when no pattern matches. Each index is assumed to
-        /// line up with PV_WMCOLOR and with the order of the colour names.
+        /// black rather than yellow. Returns -1 when no pattern matches. Each index is a PV_WMCOLOR
+        /// value and must line up with the order of the colour names.
         /// </summary>
         public int GetColorIndex( UInt32 colorRef )
         {
@@ -448,25 +448,25 @@ namespace XPSUI.Detail
             short g = m_cUtl.GetGValue( colorRef );
             short b = m_cUtl.GetBValue( colorRef );
             if( r == b && b == g ) {
-                ColorIndex = 0;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_black;
             }
             else if( r == 255 && g == b ) {
-                ColorIndex = 1;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_red;
             }
             else if( g == 255 && r == b ) {
-                ColorIndex = 2;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_green;
             }
             else if( b == 255 && r == g ) {
-                ColorIndex = 3;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_blue;
             }
             else if( g == 255 && b == 255 ) {
-                ColorIndex = 4;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_cyan;
             }
             else if( r == 255 && b == 255 ) {
-                ColorIndex = 5;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_magenta;
             }
             else if( r == 255 && g == 255 ) {
-                ColorIndex = 6;
+                ColorIndex = (int)PV_WMCOLOR.wmcolor_yellow;
             }
 
             return ColorIndex;
@@ -510,7 +510,7 @@ namespace XPSUI.Detail
         /// </summary>
         private void ChangeMimic_FontColor( _SC_PRN_DRIVER cPrnDrv )
         {
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -668,7 +668,7 @@ namespace XPSUI.Detail
         private void FirstOnlyCtl( bool bCheck )
         {
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -688,7 +688,7 @@ namespace XPSUI.Detail
         private void X_TextChanged( object sender, TextChangedEventArgs e )
         {
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -766,7 +766,7 @@ namespace XPSUI.Detail
         private void Y_TextChanged( object sender, TextChangedEventArgs e )
         {
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -798,7 +798,7 @@ namespace XPSUI.Detail
         private void Size_TextChanged( object sender, TextChangedEventArgs e )
         {
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -832,7 +832,7 @@ namespace XPSUI.Detail
             // are only used after it.
             GetPaperInch( cPrnDrv, out width, out height );
 
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -868,7 +868,7 @@ namespace XPSUI.Detail
         private void Angle_TextChanged( object sender, TextChangedEventArgs e )
         {
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
@@ -894,18 +894,16 @@ namespace XPSUI.Detail
 
         private void ChangeMimic_Angle( _SC_PRN_DRIVER cPrnDrv )
         {
-            if ((int)cPrnDrv.Watermark.nWatermark == 0) {
+            if (cPrnDrv.Watermark.nWatermark == PV_WM.wm_none) {
                 return;
             }
 
             int nWatermark = (int)cPrnDrv.Watermark.nWatermark;
 
-            RotateTransform rotateTransform = null;
-            TransformGroup transformGroup = null;
-            transformGroup = new TransformGroup();
+            TransformGroup transformGroup = new TransformGroup();
             // WPF rotates clockwise for positive degrees, so the angle is negated to turn the text
             // counter-clockwise for positive values.
-            rotateTransform = new RotateTransform( ( cPrnDrv.Watermark.WM[nWatermark].nAngle - 90 ) * -1 );
+            RotateTransform rotateTransform = new RotateTransform( ( cPrnDrv.Watermark.WM[nWatermark].nAngle - 90 ) * -1 );
             transformGroup.Children.Add( rotateTransform );
 
             ctrStrImage.LayoutTransform = transformGroup;
@@ -1009,8 +1007,8 @@ namespace XPSUI.Detail
 
         /// <summary>
         /// Returns the page size in inches. Custom sizes are in tenths of a millimetre when
-        /// nCusUnit is 0, otherwise hundredths of an inch: 2100 gives 210 mm, and 850 gives 8.5 in.
-        /// Landscape swaps width and height.
+        /// nCusUnit is unit_mm, otherwise hundredths of an inch: 2100 gives 210 mm, and 850 gives
+        /// 8.5 in. Landscape swaps width and height.
         /// </summary>
         private void GetPaperInch( _SC_PRN_DRIVER cPrnDrv, out double width, out double height )
         {
@@ -1019,7 +1017,7 @@ namespace XPSUI.Detail
 		        width = m_cUtl.GetInchW( paperStandard );
 		        height = m_cUtl.GetInchH( paperStandard );
 	        }
-	        else if( ( int )cPrnDrv.Paper.nCusUnit == 0 ) {
+	        else if( cPrnDrv.Paper.nCusUnit == PV_UNIT.unit_mm ) {
 		        width = m_cUtl.ConvertMMToInch( cPrnDrv.Paper.nCusWidth / 10.0 );
 		        height = m_cUtl.ConvertMMToInch( cPrnDrv.Paper.nCusLength / 10.0 );
 	        }

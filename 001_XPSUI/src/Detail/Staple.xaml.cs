@@ -124,15 +124,15 @@ namespace XPSUI.Detail
             this.btn1StapleAngle.Visibility = Visibility.Visible;
             // The numbers 1, 5 and 2 are the option codes passed to PossibleCheck. The "none"
             // button is never hidden.
-            if (!this.m_cSettings.PossibleCheck(K_DETAIL_SETTING.STAPLE, 1, cPrnDrv))
+            if (!this.m_cSettings.PossibleCheck(K_DETAIL_SETTING.STAPLE, (int)PV_STAPLE.staple_1, cPrnDrv))
             {
                 this.btn1Staple.Visibility = Visibility.Hidden;                
             }
-            if (!this.m_cSettings.PossibleCheck(K_DETAIL_SETTING.STAPLE, 5, cPrnDrv))
+            if (!this.m_cSettings.PossibleCheck(K_DETAIL_SETTING.STAPLE, (int)PV_STAPLE.staple_1_angle, cPrnDrv))
             {
                 this.btn1StapleAngle.Visibility = Visibility.Hidden;
             }
-            if (!this.m_cSettings.PossibleCheck(K_DETAIL_SETTING.STAPLE, 2, cPrnDrv))
+            if (!this.m_cSettings.PossibleCheck(K_DETAIL_SETTING.STAPLE, (int)PV_STAPLE.staple_2, cPrnDrv))
             {
                 this.btn2Staples.Visibility = Visibility.Hidden;                
             }

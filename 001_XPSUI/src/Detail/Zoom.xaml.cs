@@ -125,11 +125,11 @@ namespace XPSUI.Detail {
             btnZoom.Visibility = Visibility.Visible;
 
             // possible缺機能確認
-            if(!m_cSettings.PossibleCheck(K_DETAIL_SETTING.ZOOM, 1, cPrnDrv)) {
+            if(!m_cSettings.PossibleCheck(K_DETAIL_SETTING.ZOOM, (int)PV_FTP.ftp_ftp, cPrnDrv)) {
                 btnFTP.Visibility = Visibility.Collapsed;
             }
             // possible缺機能確認
-            if(!m_cSettings.PossibleCheck(K_DETAIL_SETTING.ZOOM, 2, cPrnDrv)) {
+            if(!m_cSettings.PossibleCheck(K_DETAIL_SETTING.ZOOM, (int)PV_FTP.ftp_xyzoom, cPrnDrv)) {
                 btnZoom.Visibility = Visibility.Collapsed;
             }
         }
