@@ -375,10 +375,7 @@ namespace XPSUI
         /// </summary>
         public void GetFactoryDefault(K_DETAIL_SETTING setting, ref _SC_PRN_DRIVER cPrnDrv)
         {
-            K_DETAIL_SETTING nSetting;
-            nSetting = setting;
-
-            switch (nSetting)
+            switch (setting)
             {
                 case K_DETAIL_SETTING.N_UP: //nup
                     cPrnDrv.Nup = m_Default.Nup;

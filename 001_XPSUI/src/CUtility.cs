@@ -474,7 +474,7 @@ namespace XPSUI
 						// This overload reads the unit from cPrnDrv. When called through the
 						// two-argument overload, a freshly constructed _SC_PRN_DRIVER supplies it.
 						// Inch values are stored in tenths, so 15 is shown as 1.5.
-						if( (int)PV_UNIT.unit_mm == (int)cPrnDrv.Margin.nUnit )
+						if( PV_UNIT.unit_mm == cPrnDrv.Margin.nUnit )
 						{
 							strRetInfo = nNum.ToString() + " " + GetString("BTN_UNIT_MM");
 						}
@@ -1223,11 +1223,11 @@ namespace XPSUI
 			// Returns false when the layout needs the other feed direction. With 2, 6 and 8 pages
 			// per sheet, portrait gives false. Every other N-up value gives false for landscape
 			// instead.
-			switch ((int)N_Up)
+			switch (N_Up)
 			{
-				case (int)PV_NUP.nup_2:
-				case (int)PV_NUP.nup_6:
-				case (int)PV_NUP.nup_8:
+				case PV_NUP.nup_2:
+				case PV_NUP.nup_6:
+				case PV_NUP.nup_8:
 					if (PV_ORIENT.ori_port == Orient) ret = false;
 					break;
 				default:

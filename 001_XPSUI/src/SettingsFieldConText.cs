@@ -176,8 +176,7 @@ namespace XPSUI
                                     {
                                         // The Tag holds {setting, fit mode, target paper}.
                                         // ClickContextMenu reads all three indices for zoom.
-                                        int[] set = { (int)setting, (int)PV_FTP.ftp_ftp, paperSel };
-                                        itemSet = set;
+                                        itemSet = new int[] { (int)setting, (int)PV_FTP.ftp_ftp, paperSel };
 
                                         MenuItem mi_ = new MenuItem();
                                         mi_.FontSize = m_cSettingsField.FontSize;
@@ -195,8 +194,7 @@ namespace XPSUI
                             default:
                                 // Zoom entries that are not fit-to-paper carry 0 for the fit mode
                                 // and the paper. ClickContextMenu relies on this 0 to detect them.
-                                int[] set_ = { (int)setting, 0, 0 };
-                                itemSet = set_;
+                                itemSet = new int[] { (int)setting, 0, 0 };
                                 mi.Click += new RoutedEventHandler(ClickContextMenu);
                                 mi.Tag = itemSet;
                                 break;
@@ -217,8 +215,7 @@ namespace XPSUI
 
                         // The Tag holds {setting, value}. ClickContextMenu reads the value from
                         // index 1.
-                        int[] set = { (int)setting, tmpSet[i] };
-                        itemSet = set;
+                        itemSet = new int[] { (int)setting, tmpSet[i] };
 
                         if ((setting == K_DETAIL_SETTING.PUNCH) && (m_cSettings.GetDeviceInfo().bPunchHole))
                         {

@@ -98,14 +98,12 @@ namespace XPSUI
 
         private void InitCtlValue() {
             GridView view = new GridView();
-            GridViewColumn item = new GridViewColumn();
-            Binding binding = new Binding("Setting");
-            item.DisplayMemberBinding = binding;
-            view.Columns.Add(item);
-            GridViewColumn column2 = new GridViewColumn();
-            Binding binding2 = new Binding("Value");
-            column2.DisplayMemberBinding = binding2;
-            view.Columns.Add(column2);
+            GridViewColumn columnSetting = new GridViewColumn();
+            columnSetting.DisplayMemberBinding = new Binding("Setting");
+            view.Columns.Add(columnSetting);
+            GridViewColumn columnValue = new GridViewColumn();
+            columnValue.DisplayMemberBinding = new Binding("Value");
+            view.Columns.Add(columnValue);
             this.ctlLV.View = view;
             // Fixed capacity of thirty presets; GetCount clamps the stored count to the same
             // limit, and ShowButton hides Save once it is reached.

@@ -567,17 +567,17 @@ namespace XPSUI.Detail
                 case PV_WMCOLOR.wmcolor_green:
                 case PV_WMCOLOR.wmcolor_blue:
                 case PV_WMCOLOR.wmcolor_cyan:
-                    color = (double)m_cUtl.GetRValue( colorRef );
+                    color = m_cUtl.GetRValue( colorRef );
                     break;
                 case PV_WMCOLOR.wmcolor_red:
                 case PV_WMCOLOR.wmcolor_magenta:
-                    color = (double)m_cUtl.GetGValue( colorRef );
+                    color = m_cUtl.GetGValue( colorRef );
                     break;
                 case PV_WMCOLOR.wmcolor_yellow:
-                    color = (double)m_cUtl.GetBValue( colorRef );
+                    color = m_cUtl.GetBValue( colorRef );
                     break;
                 default:
-                	color = (double)m_cUtl.GetRValue( colorRef );
+                	color = m_cUtl.GetRValue( colorRef );
                 	break;
             }
             color = 255 - color;

@@ -76,8 +76,8 @@ namespace XPSUI.Detail
         void InitCtlLang()
         {
             // ボタン
-            btnUnitMM.Content = (string)m_cUtl.GetString("BTN_UNIT_MM");
-            btnUnitInch.Content = (string)m_cUtl.GetString("BTN_UNIT_INCH");
+            btnUnitMM.Content = m_cUtl.GetString("BTN_UNIT_MM");
+            btnUnitInch.Content = m_cUtl.GetString("BTN_UNIT_INCH");
 
             // 小数点表示
             m_strDecimal = m_cUtl.GetDecimalSeparator();

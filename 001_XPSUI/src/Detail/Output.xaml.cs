@@ -188,7 +188,7 @@ namespace XPSUI.Detail
             for (int i = 0; i < cbOutput.Items.Count; i++)
             {
                 cbItem = (ComboBoxItem)cbOutput.Items[i];
-                if (cbItem.Name.ToString() == strValue)
+                if (cbItem.Name == strValue)
                 {
                     cbOutput.SelectedIndex = i;
                     return;

@@ -264,7 +264,7 @@ namespace XPSUI.Detail
             for (int index = 0; index < cbPSrc.Items.Count; index++)
             {
                 cmbSrc = (ComboBoxItem)cbPSrc.Items[index];
-                if (cmbSrc.Name.ToString() == val)
+                if (cmbSrc.Name == val)
                 {
                     cbPSrc.SelectedIndex = index;
                     break;
@@ -333,7 +333,7 @@ namespace XPSUI.Detail
             for (int index = 0; index < cbPType.Items.Count; index++)
             {
                 ComboBoxItem cmbType = (ComboBoxItem)cbPType.Items[index];
-                if (cmbType.Name.ToString() == val)
+                if (cmbType.Name == val)
                 {
                     cbPType.SelectedIndex = index;
                     break;

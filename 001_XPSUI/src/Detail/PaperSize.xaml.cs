@@ -317,7 +317,7 @@ namespace XPSUI.Detail
 				ComboBoxItem cmbItem = (ComboBoxItem)cbPSize.Items[i];
 				// Items are matched on the Name that CreatePaperCBItem set from the enum name; if
 				// the current paper is not offered, nothing is selected.
-				if (cmbItem.Name.ToString() == strCurPaper)
+				if (cmbItem.Name == strCurPaper)
 				{
 					cbPSize.SelectedIndex = i;
 					break;

@@ -210,7 +210,7 @@ namespace XPSUI.Detail {
                 // Items are matched on Name, which CreatePaperCBItem set from the enum name. If
                 // the stored paper is hidden, nothing is selected and the previous selection stays
                 // cleared.
-                if(cmbItem.Name.ToString() == strSelected) {
+                if(cmbItem.Name == strSelected) {
                     cbZoomPaper.SelectedIndex = i;
                     return;
                 }
@@ -226,9 +226,7 @@ namespace XPSUI.Detail {
 
             // パラメータ更新
             PV_FTP nBkPaper = cPrnDrv.Zoom.nFTP;
-            string strName = cRadBtn.Name;
-
-            switch(strName) {
+            switch(cRadBtn.Name) {
               case "btnFTP":
                 cPrnDrv.Zoom.nFTP = PV_FTP.ftp_ftp;
                 break;

@@ -320,12 +320,10 @@ namespace XPSUI.Detail
 
         private int GetByteLength(string str)
         {
-            int num = 0;
             // The limit is a Shift_JIS byte count: ASCII is 1 byte and full-width characters are
             // usually 2.
             Encoding encoding = Encoding.GetEncoding("Shift_JIS");
-            num = encoding.GetByteCount(str);
-            return num;
+            return encoding.GetByteCount(str);
         }
     }
 }
