@@ -751,20 +751,20 @@ namespace XPSUI
 			m_PropSettings.cDefault.nPrnMode = PV_PRNMODE.prnmode_high;
 
 			//--- 排紙方法
-			StringBuilder br = new StringBuilder(1024);
+			StringBuilder strBuf = new StringBuilder(1024);
 			string strOutput;
-            // The fallback list for a series ID of -1. strOutputOret is used instead as the
+            // The fallback list for a series ID of -1. strOutputDefault is used instead as the
             // default when the profile has no entry.
             strOutput = "0,1,5,6,19,26,20,22,23,24,25,31,32,33,34";
-            string strOutputOret = "0,1,5,6,19,26,20,31,32,33,34";
+            string strOutputDefault = "0,1,5,6,19,26,20,31,32,33,34";
 
 			if (deviceinfo.nSeriesID == -1)
 			    strOutput = "0,1,5,6,19,26,20,22,23,24,25,31,32,33,34";
 			else {
                 // The key is per output tray option. The buffer holds 1024 characters, so a longer
                 // entry is cut off before Split runs.
-                m_cUtl.utlGetPrivateProfileString(deviceinfo.nSeriesID.ToString(), "ui_output_"+deviceinfo.nOutputTray.ToString(), strOutputOret, br, (uint)br.Capacity, m_cUtl.m_strPath + m_cUtl.m_strProjectName + "ux.dat");
-				strOutput = br.ToString();
+                m_cUtl.utlGetPrivateProfileString(deviceinfo.nSeriesID.ToString(), "ui_output_"+deviceinfo.nOutputTray.ToString(), strOutputDefault, strBuf, (uint)strBuf.Capacity, m_cUtl.m_strPath + m_cUtl.m_strProjectName + "ux.dat");
+				strOutput = strBuf.ToString();
 			}
 
 			// Each entry must parse as a 16-bit integer. An empty or non-numeric entry makes

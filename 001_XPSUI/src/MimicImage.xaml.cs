@@ -343,12 +343,12 @@ namespace XPSUI
                 return;
             }
 
-            int[] iDirectionToneArray = { 0, 1, 0, 1, 1, 0, 0 };
+            int[] iDirectionPortArray = { 0, 1, 0, 1, 1, 0, 0 };
             int[] iDirectionLandArray = { 1, 0, 1, 0, 0, 1, 1 };
             int[] iArray = iDirectionLandArray;
             if (m_cPrnDrv.ImgOrient.nImgOrient == PV_ORIENT.ori_port)
             {
-                iArray = iDirectionToneArray;
+                iArray = iDirectionPortArray;
             }
             int idArray = 0;
             switch (m_cPrnDrv.Nup.nNup)

@@ -178,15 +178,15 @@ namespace XPSUI
                                         // ClickContextMenu reads all three indices for zoom.
                                         itemSet = new int[] { (int)setting, (int)PV_FTP.ftp_ftp, paperSel };
 
-                                        MenuItem mi_ = new MenuItem();
-                                        mi_.FontSize = m_cSettingsField.FontSize;
-                                        mi_.Click += new RoutedEventHandler(ClickContextMenu);
-                                        mi_.Tag = itemSet;
+                                        MenuItem miPaper = new MenuItem();
+                                        miPaper.FontSize = m_cSettingsField.FontSize;
+                                        miPaper.Click += new RoutedEventHandler(ClickContextMenu);
+                                        miPaper.Tag = itemSet;
                                         // The header shows the current paper size and the target
                                         // paper size of this entry.
-                                        mi_.Header = string.Format(m_cUtl.GetString("STR_PAMPH_PAPER"), m_cUtl.GetPaperString(typeof(PV_PAPER), (int)sc.Paper.nPaperSize), m_cUtl.GetPaperString(typeof(PV_PAPER), paperSel));
+                                        miPaper.Header = string.Format(m_cUtl.GetString("STR_PAMPH_PAPER"), m_cUtl.GetPaperString(typeof(PV_PAPER), (int)sc.Paper.nPaperSize), m_cUtl.GetPaperString(typeof(PV_PAPER), paperSel));
 
-                                        mi.Items.Add(mi_);
+                                        mi.Items.Add(miPaper);
                                     }
                                 }
                                 break;

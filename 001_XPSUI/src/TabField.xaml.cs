@@ -109,7 +109,7 @@ namespace XPSUI
 
 			//ボタン作成
 			Thickness buttonMargin = new Thickness(4,4,4,4);
-			int rd2 = 0;
+			int nRow = 0;
 			_SC_PRN_DRIVER pd = m_cSettings.GetPrinterSettings();
 			for (int i = 0; i < m_btnNum; i++) {
 				m_buttons[i] = new Button();
@@ -121,8 +121,8 @@ namespace XPSUI
 				// visible/collapse
 				if (m_cSettings.HideButton(arrTabList[i], pd) == false) {
 					m_buttons[i].Visibility = Visibility.Visible;
-					Grid.SetRow(m_buttons[i], rd2);		 // 追加
-					rd2++;
+					Grid.SetRow(m_buttons[i], nRow);		 // 追加
+					nRow++;
 				} else {
 					m_buttons[i].Visibility = Visibility.Hidden;
 				}

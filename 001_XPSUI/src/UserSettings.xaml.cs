@@ -151,16 +151,16 @@ namespace XPSUI
         private void InitCtlLang() {
             this.m_strUntitled = this.m_cUtl.GetString("BTN_USERSET_UNTITLED");
             this.m_strFactory = this.m_cUtl.GetString("BTN_USERSET_FACTORYDEF");
-            TextBlock content = new TextBlock();
-            content.Text = this.m_strUntitled;
-            content.TextWrapping = TextWrapping.Wrap;
-            content.FontSize = 14.0;
-            this.btnUntitled.Content = content;
-            TextBlock block2 = new TextBlock();
-            block2.Text = this.m_strFactory;
-            block2.TextWrapping = TextWrapping.Wrap;
-            block2.FontSize = 14.0;
-            this.btnFactory.Content = block2;
+            TextBlock txtUntitled = new TextBlock();
+            txtUntitled.Text = this.m_strUntitled;
+            txtUntitled.TextWrapping = TextWrapping.Wrap;
+            txtUntitled.FontSize = 14.0;
+            this.btnUntitled.Content = txtUntitled;
+            TextBlock txtFactory = new TextBlock();
+            txtFactory.Text = this.m_strFactory;
+            txtFactory.TextWrapping = TextWrapping.Wrap;
+            txtFactory.FontSize = 14.0;
+            this.btnFactory.Content = txtFactory;
             this.ctlStrSettingName.Text = this.m_cUtl.GetString("STR_USERSET_SETNAME");
             this.ctlStrCurrentSettings.Text = this.m_cUtl.GetString("STR_USERSET_CUR");
             this.btnSave.Content = this.m_cUtl.GetString("BTN_USERSET_SAVE");
@@ -352,20 +352,20 @@ namespace XPSUI
         /// </summary>
         private void btn_Checked(object sender, RoutedEventArgs e) {
             this.m_bChangeSettingName = false;
-            RadioButton source = (RadioButton) e.Source;
-            this.m_nButtonNumber = (int) source.Tag;
-            _SC_PRN_DRIVER sc_prn_driver;
+            RadioButton btnSource = (RadioButton) e.Source;
+            this.m_nButtonNumber = (int) btnSource.Tag;
+            _SC_PRN_DRIVER cPrnDrv;
             if ((int)PV_USER_SETTING.us_untitled == this.m_nButtonNumber) {
                 this.m_edSettingName.Text = this.m_strUntitled;
-                sc_prn_driver = this.m_cUntitled.cPrnDrv;
+                cPrnDrv = this.m_cUntitled.cPrnDrv;
             } else if ((int)PV_USER_SETTING.us_factory == this.m_nButtonNumber) {
                 this.m_edSettingName.Text = this.m_strFactory;
-                sc_prn_driver = this.m_cFactory.cPrnDrv;
+                cPrnDrv = this.m_cFactory.cPrnDrv;
             } else {
                 this.m_edSettingName.Text = this.m_cUserSettings[this.m_nButtonNumber].strSettingName;
-                sc_prn_driver = this.m_cUserSettings[this.m_nButtonNumber].cPrnDrv;
+                cPrnDrv = this.m_cUserSettings[this.m_nButtonNumber].cPrnDrv;
             }
-            this.ctlLV.ItemsSource = new UserSettingsData(sc_prn_driver, this.m_cMainProp);
+            this.ctlLV.ItemsSource = new UserSettingsData(cPrnDrv, this.m_cMainProp);
             this.UpdateContents();
         }
 
@@ -375,18 +375,18 @@ namespace XPSUI
         /// </summary>
         private void MakeButton() {
             this.gridButtonField.Children.Clear();
-            Thickness thickness = new Thickness(8.0, 8.0, 8.0, 8.0);
-            Thickness thickness2 = new Thickness(8.0, 8.0, 8.0, 8.0);
+            Thickness btnMargin = new Thickness(8.0, 8.0, 8.0, 8.0);
+            Thickness txtMargin = new Thickness(8.0, 8.0, 8.0, 8.0);
             for (int i = 0; i < this.m_nTotalCount; i++) {
-                TextBlock block = new TextBlock();
-                block.Text = this.m_cUserSettings[i].strSettingName;
-                block.TextTrimming = TextTrimming.CharacterEllipsis;
-                block.Margin = thickness2;
+                TextBlock txtName = new TextBlock();
+                txtName.Text = this.m_cUserSettings[i].strSettingName;
+                txtName.TextTrimming = TextTrimming.CharacterEllipsis;
+                txtName.Margin = txtMargin;
                 this.m_cUserSettings[i].btn = new RadioButton();
-                this.m_cUserSettings[i].btn.Content = block;
+                this.m_cUserSettings[i].btn.Content = txtName;
                 this.m_cUserSettings[i].btn.GroupName = this.btnUntitled.GroupName;
                 this.m_cUserSettings[i].btn.Style = (Style) base.Resources["RadioButtonNormalV2"];
-                this.m_cUserSettings[i].btn.Margin = thickness;
+                this.m_cUserSettings[i].btn.Margin = btnMargin;
                 this.m_cUserSettings[i].btn.Tag = i;
                 this.m_cUserSettings[i].btn.Checked += new RoutedEventHandler(this.btn_Checked);
                 this.gridButtonField.Children.Add(this.m_cUserSettings[i].btn);
@@ -504,13 +504,13 @@ namespace XPSUI
         /// Callers treat that value as "new name".
         /// </summary>
         private int GetIndex(string strSettingName) {
-            int num;
-            for (num = 0; num < this.m_nTotalCount; num++) {
-                if (this.m_cUserSettings[num].strSettingName == strSettingName) {
+            int nIndex;
+            for (nIndex = 0; nIndex < this.m_nTotalCount; nIndex++) {
+                if (this.m_cUserSettings[nIndex].strSettingName == strSettingName) {
                     break;
                 }
             }
-            return num;
+            return nIndex;
         }
 
         private void LoadSettings() {
@@ -533,12 +533,12 @@ namespace XPSUI
             if (key == null) {
                 return 0;
             }
-            int num = (int) key.GetValue("count", 0);
+            int nCount = (int) key.GetValue("count", 0);
             key.Close();
-            if (num > 30) {
-                num = 30;
+            if (nCount > 30) {
+                nCount = 30;
             }
-            return num;
+            return nCount;
         }
 
         /// <summary>
@@ -619,39 +619,39 @@ namespace XPSUI
             RegistryKey key = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + regkey_usersettings);
             if (key != null) {
                 for (int i = 0; i < this.m_nTotalCount; i++) {
-                    RegistryKey key2 = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + regkey_usersettings + "\\" + i.ToString());
-                    key2.SetValue("title", this.m_cUserSettings[i].strSettingName);
-                    key2.SetValue(key_Nup, (int) this.m_cUserSettings[i].cPrnDrv.Nup.nNup);
-                    key2.SetValue(key_Nup_Border, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Nup.bBorder));
-                    key2.SetValue(key_Nup_Order, (int) this.m_cUserSettings[i].cPrnDrv.Nup.nOrder);
-                    key2.SetValue(key_Zoom, (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nFTP);
-                    key2.SetValue(key_Zoom_Parcent, this.m_cUserSettings[i].cPrnDrv.Zoom.nZoom);
-                    key2.SetValue(key_Zoom_Paper, (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nZoomPaper);
-                    key2.SetValue(key_Orientation, (int) this.m_cUserSettings[i].cPrnDrv.ImgOrient.nImgOrient);
-                    key2.SetValue(key_Orientation_Rot180, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.ImgOrient.bRot180));
-                    key2.SetValue(key_DocumentStyle, (int) this.m_cUserSettings[i].cPrnDrv.nDocStyle);
-                    key2.SetValue(key_Copies, this.m_cUserSettings[i].cPrnDrv.Copies.nCopies);
-                    key2.SetValue(key_Copies_Collate, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Copies.bCollate));
-                    key2.SetValue(key_ColorMode, (int) this.m_cUserSettings[i].cPrnDrv.nColorMode);
-                    key2.SetValue(key_PaperSize, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSize);
-                    key2.SetValue(key_PaperSize_Unit, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nCusUnit);
-                    key2.SetValue(key_PaperSize_Width, this.m_cUserSettings[i].cPrnDrv.Paper.nCusWidth);
-                    key2.SetValue(key_PaperSize_Length, this.m_cUserSettings[i].cPrnDrv.Paper.nCusLength);
-                    key2.SetValue(key_PaperSource, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSrc);
-                    key2.SetValue(key_PaperType, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperType);
-                    key2.SetValue(key_Output, (int) this.m_cUserSettings[i].cPrnDrv.nOutput);
-                    key2.SetValue(key_BindingEdge, (int) this.m_cUserSettings[i].cPrnDrv.nBindingEdge);
-                    key2.SetValue(key_MarginShift, this.m_cUserSettings[i].cPrnDrv.Margin.nMargin);
-                    key2.SetValue(key_MarginShift_Unit, (int) this.m_cUserSettings[i].cPrnDrv.Margin.nUnit);
-                    key2.SetValue(key_Staple, (int) this.m_cUserSettings[i].cPrnDrv.nStaple);
-                    key2.SetValue(key_Punch, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Punch.bPunch));
-                    key2.SetValue(key_PunchHole, (int) this.m_cUserSettings[i].cPrnDrv.Punch.nPunchHole);
-                    key2.SetValue(key_ImageType, (int) this.m_cUserSettings[i].cPrnDrv.nImageType);
-                    key2.SetValue(key_PrintMode, (int) this.m_cUserSettings[i].cPrnDrv.nPrnMode);
-                    key2.SetValue(key_Retention, (int) this.m_cUserSettings[i].cPrnDrv.Retention.nRetention);
-                    key2.SetValue(key_Retention_DocumentFiling, (int) this.m_cUserSettings[i].cPrnDrv.Retention.nFolder);
-                    key2.SetValue(key_Watermark, (int) this.m_cUserSettings[i].cPrnDrv.Watermark.nWatermark);
-                    key2.Close();
+                    RegistryKey keySlot = Registry.CurrentUser.CreateSubKey(regkey_software + this.regkey_prn + regkey_usersettings + "\\" + i.ToString());
+                    keySlot.SetValue("title", this.m_cUserSettings[i].strSettingName);
+                    keySlot.SetValue(key_Nup, (int) this.m_cUserSettings[i].cPrnDrv.Nup.nNup);
+                    keySlot.SetValue(key_Nup_Border, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Nup.bBorder));
+                    keySlot.SetValue(key_Nup_Order, (int) this.m_cUserSettings[i].cPrnDrv.Nup.nOrder);
+                    keySlot.SetValue(key_Zoom, (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nFTP);
+                    keySlot.SetValue(key_Zoom_Parcent, this.m_cUserSettings[i].cPrnDrv.Zoom.nZoom);
+                    keySlot.SetValue(key_Zoom_Paper, (int) this.m_cUserSettings[i].cPrnDrv.Zoom.nZoomPaper);
+                    keySlot.SetValue(key_Orientation, (int) this.m_cUserSettings[i].cPrnDrv.ImgOrient.nImgOrient);
+                    keySlot.SetValue(key_Orientation_Rot180, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.ImgOrient.bRot180));
+                    keySlot.SetValue(key_DocumentStyle, (int) this.m_cUserSettings[i].cPrnDrv.nDocStyle);
+                    keySlot.SetValue(key_Copies, this.m_cUserSettings[i].cPrnDrv.Copies.nCopies);
+                    keySlot.SetValue(key_Copies_Collate, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Copies.bCollate));
+                    keySlot.SetValue(key_ColorMode, (int) this.m_cUserSettings[i].cPrnDrv.nColorMode);
+                    keySlot.SetValue(key_PaperSize, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSize);
+                    keySlot.SetValue(key_PaperSize_Unit, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nCusUnit);
+                    keySlot.SetValue(key_PaperSize_Width, this.m_cUserSettings[i].cPrnDrv.Paper.nCusWidth);
+                    keySlot.SetValue(key_PaperSize_Length, this.m_cUserSettings[i].cPrnDrv.Paper.nCusLength);
+                    keySlot.SetValue(key_PaperSource, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperSrc);
+                    keySlot.SetValue(key_PaperType, (int) this.m_cUserSettings[i].cPrnDrv.Paper.nPaperType);
+                    keySlot.SetValue(key_Output, (int) this.m_cUserSettings[i].cPrnDrv.nOutput);
+                    keySlot.SetValue(key_BindingEdge, (int) this.m_cUserSettings[i].cPrnDrv.nBindingEdge);
+                    keySlot.SetValue(key_MarginShift, this.m_cUserSettings[i].cPrnDrv.Margin.nMargin);
+                    keySlot.SetValue(key_MarginShift_Unit, (int) this.m_cUserSettings[i].cPrnDrv.Margin.nUnit);
+                    keySlot.SetValue(key_Staple, (int) this.m_cUserSettings[i].cPrnDrv.nStaple);
+                    keySlot.SetValue(key_Punch, System.Convert.ToInt32(this.m_cUserSettings[i].cPrnDrv.Punch.bPunch));
+                    keySlot.SetValue(key_PunchHole, (int) this.m_cUserSettings[i].cPrnDrv.Punch.nPunchHole);
+                    keySlot.SetValue(key_ImageType, (int) this.m_cUserSettings[i].cPrnDrv.nImageType);
+                    keySlot.SetValue(key_PrintMode, (int) this.m_cUserSettings[i].cPrnDrv.nPrnMode);
+                    keySlot.SetValue(key_Retention, (int) this.m_cUserSettings[i].cPrnDrv.Retention.nRetention);
+                    keySlot.SetValue(key_Retention_DocumentFiling, (int) this.m_cUserSettings[i].cPrnDrv.Retention.nFolder);
+                    keySlot.SetValue(key_Watermark, (int) this.m_cUserSettings[i].cPrnDrv.Watermark.nWatermark);
+                    keySlot.Close();
                 }
                 // The count is written after all the slots.
                 key.SetValue("count", this.m_nTotalCount);

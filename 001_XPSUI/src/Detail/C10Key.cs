@@ -25,12 +25,12 @@ namespace XPSUI.Detail
 		/// <summary>
 		/// minãﬂéÆÇ∆ÇÃî‰ärÇégópÇ∑ÇÈÇ≈Ç∑
 		/// </summary>
-		private double m_dwMinValue;
+		private double m_dMinValue;
 
 		/// <summary>
 		/// maxãﬂéÆÇ∆ÇÃî‰ärÇégópÇ∑ÇÈÇ≈Ç∑
 		/// </summary>
-		private double m_dwMaxValue;
+		private double m_dMaxValue;
 
 		/// <summary>
 		/// 10Keyâüâ∫ÉtÉâÉO
@@ -44,7 +44,7 @@ namespace XPSUI.Detail
 		/// <summary>
 		/// è¨êîì_ÇÃâüâ∫âÒêîÇéÊìæÇµÇ‹Ç∑ÅB
 		/// </summary>
-		private int m_bDecimalPointCnt;
+		private int m_nDecimalPointCnt;
 		/// <summary>
 		/// ê›íËégópé¿ç›í l
 		/// </summary>
@@ -53,7 +53,7 @@ namespace XPSUI.Detail
 		private Button m_btnDecimal;
 		private Button m_btn0;
 
-		private char m_strDecimal = '.';
+		private char m_chDecimal = '.';
 
 		#endregion Field
 
@@ -67,7 +67,7 @@ namespace XPSUI.Detail
 
 			strDecimal = m_cUtl.GetDecimalSeparator();
 			char[] cDecimal = strDecimal.ToCharArray();
-			m_strDecimal = cDecimal[0];
+			m_chDecimal = cDecimal[0];
 
 			CreateC10Key(btnStyle);
 		}
@@ -145,7 +145,7 @@ namespace XPSUI.Detail
 			m_btnDecimal = new Button();
 			Grid.SetColumn(m_btnDecimal, 1);
 			Grid.SetRow(m_btnDecimal, 3);
-			m_btnDecimal.Content = m_strDecimal;
+			m_btnDecimal.Content = m_chDecimal;
 			m_btnDecimal.TabIndex = nTabIndex;
 			// Tags -2 for the decimal key and -1 for C mark the non-digit keys in btn_Click.
 			m_btnDecimal.Tag = -2L;
@@ -186,24 +186,24 @@ namespace XPSUI.Detail
 		public void SetValue(double Value, double minValue, double maxValue, int DecimalPoint)
 		{
 			m_strValue = Value.ToString();
-			m_dwMinValue = minValue;
-			m_dwMaxValue = maxValue;
+			m_dMinValue = minValue;
+			m_dMaxValue = maxValue;
 
 			m_b10KeyPush = false;
 			m_nDecimalPoint = DecimalPoint;
 			m_bDecimalKeyPush = false;
-			m_bDecimalPointCnt = 0;
+			m_nDecimalPointCnt = 0;
 
 			string valueString = Value.ToString();
 			for (int i = 0; i < valueString.Length; i++)
 			{
-				if (valueString[i] == m_strDecimal)
+				if (valueString[i] == m_chDecimal)
 				{
 					m_bDecimalKeyPush = true;
 				}
 				if (m_bDecimalKeyPush == true)
 				{
-					m_bDecimalPointCnt++;
+					m_nDecimalPointCnt++;
 				}
 			}
 
@@ -233,7 +233,7 @@ namespace XPSUI.Detail
 				m_strValue = "";
 				m_bDecimalKeyPush = false;
 				m_b10KeyPush = false;
-				m_bDecimalPointCnt = 0;
+				m_nDecimalPointCnt = 0;
 				OnPush10Key("");
 				return;
 			}
@@ -243,8 +243,8 @@ namespace XPSUI.Detail
 				// the decimal key then starts from 0 and a separator, for example "0.".
 				if (m_b10KeyPush == false)
 				{
-					m_strValue = "0" + m_strDecimal;
-					m_bDecimalPointCnt = 0;
+					m_strValue = "0" + m_chDecimal;
+					m_nDecimalPointCnt = 0;
 				}
 				else
 				{
@@ -252,7 +252,7 @@ namespace XPSUI.Detail
 					{//ÇPÇƒÇ¢Ç∆í«â¡ì¸óÕÇµÇ»Ç¢
 						return;
 					}
-					m_strValue = m_strValue + m_strDecimal;
+					m_strValue = m_strValue + m_chDecimal;
 				}
 				m_bDecimalKeyPush = true;
 				m_b10KeyPush = true;
@@ -271,14 +271,14 @@ namespace XPSUI.Detail
 				if (m_b10KeyPush == false)
 				{
 					num = nNum.ToString();
-					m_bDecimalPointCnt = 0;
+					m_nDecimalPointCnt = 0;
 					m_bDecimalKeyPush = false;
 				}
 				else
 				{
 					// Stops typing once the allowed decimal places are used; with 1 place, "1."
 					// accepts one more digit, and after "1.5" further digits are refused.
-					if(m_bDecimalKeyPush == true && m_bDecimalPointCnt + 1 > m_nDecimalPoint)
+					if(m_bDecimalKeyPush == true && m_nDecimalPointCnt + 1 > m_nDecimalPoint)
 					{
 						return;
 					}
@@ -292,12 +292,12 @@ namespace XPSUI.Detail
 				}
 
 				double dNum = m_cUtl.ConvertStr2Double(num);
-				if (dNum <= m_dwMaxValue)
+				if (dNum <= m_dMaxValue)
 				{
 					m_b10KeyPush = true;
 					if(m_bDecimalKeyPush == true)
 					{
-						m_bDecimalPointCnt ++;
+						m_nDecimalPointCnt ++;
 					}
 					m_strValue = num;
 					OnPush10Key(num);

@@ -193,7 +193,7 @@ namespace XPSUI.Detail
 			//ボタン作成
 			m_btnSettings.Clear();
 			_SC_PRN_DRIVER pd = m_cSettings.GetPrinterSettings();
-			int p = 0;
+			int nRow = 0;
 			Thickness buttonMargin = new Thickness(4, 4, 4, 4);
 
 			for (int i = 0; i < arrSettingsFieldBtn.Count; i++) {
@@ -209,9 +209,9 @@ namespace XPSUI.Detail
 					textBlock.Padding = new Thickness(8, 0, 8, 0);
 					newButton.Content = textBlock;
 
-					// p counts only the buttons placed so far, so the rows stay contiguous even
+					// nRow counts only the buttons placed so far, so the rows stay contiguous even
 					// where blanks sat between entries.
-					Grid.SetRow(newButton, p);
+					Grid.SetRow(newButton, nRow);
 					newButton.PreviewKeyDown += btnSetting_PreviewKeyDown;
 					newButton.GotFocus += btnSetting_GotFocus;
 					newButton.MouseEnter += btnSetting_MouseEnter;
@@ -227,7 +227,7 @@ namespace XPSUI.Detail
 
 					gridButtons.Children.Add(newButton);
 					m_btnSettings.Add(newButton);
-					p++;
+					nRow++;
 				}
 			}
 			return gridButtons;

@@ -113,13 +113,13 @@ namespace XPSUI.Detail
         private void ShowImageTypeControl(_SC_PRN_DRIVER cPrnDrv)
         {
             // モノクロ時はグラフィックと写真を非表示にする
-            Visibility ImageType = Visibility.Visible;
+            Visibility visible = Visibility.Visible;
             if (cPrnDrv.nColorMode == PV_COLMODE.colmode_mono)
             {
-                ImageType = Visibility.Hidden;
+                visible = Visibility.Hidden;
             }
-            btnPhoto.Visibility = ImageType;
-            btnGrp.Visibility = ImageType;
+            btnPhoto.Visibility = visible;
+            btnGrp.Visibility = visible;
         }
     }
 }

@@ -82,17 +82,17 @@ namespace XPSUI.Detail
             Int32 i;
             // The supported sources and types are copied once; later changes to the property
             // settings are not picked up.
-            Int32 nSizeOfPaaperSrc = m_cSettings.GetPropSettings().nPSrc.Length;
-            m_SupportPSrc = new PV_PSRC[nSizeOfPaaperSrc];
+            Int32 nSizeOfPaperSrc = m_cSettings.GetPropSettings().nPSrc.Length;
+            m_SupportPSrc = new PV_PSRC[nSizeOfPaperSrc];
             //対応用紙ソース
-            for (i = 0; i < nSizeOfPaaperSrc; ++i)
+            for (i = 0; i < nSizeOfPaperSrc; ++i)
             {
                 m_SupportPSrc[i] = m_cSettings.GetPropSettings().nPSrc[i];
             }
-            Int32 nSizeOfPaaperType = m_cSettings.GetPropSettings().nPtype.Length;
-            m_SupportPType = new PV_PTYPE[nSizeOfPaaperType];
+            Int32 nSizeOfPaperType = m_cSettings.GetPropSettings().nPtype.Length;
+            m_SupportPType = new PV_PTYPE[nSizeOfPaperType];
             //対応用紙タイプ
-            for (i = 0; i < nSizeOfPaaperType; ++i)
+            for (i = 0; i < nSizeOfPaperType; ++i)
             {
                 m_SupportPType[i] = m_cSettings.GetPropSettings().nPtype[i];
             }

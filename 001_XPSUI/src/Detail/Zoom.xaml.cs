@@ -225,7 +225,7 @@ namespace XPSUI.Detail {
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
 
             // パラメータ更新
-            PV_FTP nBkPaper = cPrnDrv.Zoom.nFTP;
+            PV_FTP nBkFTP = cPrnDrv.Zoom.nFTP;
             switch(cRadBtn.Name) {
               case "btnFTP":
                 cPrnDrv.Zoom.nFTP = PV_FTP.ftp_ftp;
@@ -241,7 +241,7 @@ namespace XPSUI.Detail {
             // Setting IsChecked in UpdateControl raises Checked again, so an unchanged mode
             // returns here before saving or refreshing, which would otherwise recurse through
             // UpdateContents.
-            if(cPrnDrv.Zoom.nFTP == nBkPaper) {
+            if(cPrnDrv.Zoom.nFTP == nBkFTP) {
                 return;
             }
 

@@ -49,7 +49,7 @@ namespace XPSUI.Detail
 
             // Snapshot of the text and selection before composition; ApplyMaxByteLength rebuilds
             // the result from it and clears it, so each start must pair with one completion.
-            textBoxEx.commitedText = textBoxEx.Text;
+            textBoxEx.committedText = textBoxEx.Text;
             textBoxEx.textInputStartSelectionStart = textBoxEx.SelectionStart;
             textBoxEx.textInputStartSelectionLength = textBoxEx.SelectionLength;
 
@@ -67,7 +67,7 @@ namespace XPSUI.Detail
             this.ApplyMaxByteLength();
             this.IsTextCompositionProcessing = false;
         }
-        string commitedText;
+        string committedText;
         int textInputStartSelectionStart;
         int textInputStartSelectionLength;
         private bool IsTextCompositionProcessing
@@ -123,14 +123,14 @@ namespace XPSUI.Detail
         private void ApplyMaxLength()
         {
             // Throws if no composition start was recorded, or if the snapshot was already used.
-            if (this.commitedText == null)
+            if (this.committedText == null)
             {
                 throw new InvalidProgramException();
             }
 
-            string oldText = this.commitedText;
+            string oldText = this.committedText;
 
-            this.commitedText = null;
+            this.committedText = null;
             int maxLength = MaxLength;
             if (maxLength == 0)
             {
@@ -222,14 +222,14 @@ namespace XPSUI.Detail
         /// </summary>
         private void ApplyMaxByteLength()
         {
-            if (this.commitedText == null)
+            if (this.committedText == null)
             {
                 throw new InvalidProgramException();
             }
 
-            string oldText = this.commitedText;
+            string oldText = this.committedText;
 
-            this.commitedText = null;
+            this.committedText = null;
             int maxLength = MaxLength;
             if (maxLength == 0)
             {
