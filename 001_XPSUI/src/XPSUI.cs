@@ -119,7 +119,7 @@ namespace XPSUI
 	};
 
 	/// <summary>
-	/// Document style‚Åg—p‚·‚éDocument-media type
+	/// Document-media type, the values of the image type setting
 	/// </summary>
 	public enum PV_DOCTYPE
 	{

@@ -6,7 +6,7 @@ using System.Windows.Media;
 namespace XPSUI.Detail
 {
 	/// <summary>
-	/// 10Keyê§å‰ÇÃÉNÉâÉXÇ≈Ç∑ÅB
+	/// On-screen numeric keypad shown in the drop-down of EditBox10Key.
 	/// </summary>
 	public class C10Key
 	{
@@ -18,35 +18,35 @@ namespace XPSUI.Detail
 		public event Push10Key OnPush10Key;
 
 		/// <summary>
-		/// 10KeyãÛä‘
+		/// Grid that holds the keypad buttons.
 		/// </summary>
 		private Grid m_10KeyGrid;
 
 		/// <summary>
-		/// minãﬂéÆÇ∆ÇÃî‰ärÇégópÇ∑ÇÈÇ≈Ç∑
+		/// Lower limit given to SetValue.
 		/// </summary>
 		private double m_dMinValue;
 
 		/// <summary>
-		/// maxãﬂéÆÇ∆ÇÃî‰ärÇégópÇ∑ÇÈÇ≈Ç∑
+		/// Upper limit given to SetValue; a digit that would pass it is ignored.
 		/// </summary>
 		private double m_dMaxValue;
 
 		/// <summary>
-		/// 10Keyâüâ∫ÉtÉâÉO
+		/// Set once a key has been pressed since SetValue or C.
 		/// </summary>
 		private bool m_b10KeyPush;
 		private bool m_bDecimalKeyPush;
 		/// <summary>
-		/// è¨êîì_à íuèÓïÒ
+		/// Number of decimal places allowed.
 		/// </summary>
 		private int m_nDecimalPoint;
 		/// <summary>
-		/// è¨êîì_ÇÃâüâ∫âÒêîÇéÊìæÇµÇ‹Ç∑ÅB
+		/// Counts the decimal separator and the digits typed after it.
 		/// </summary>
 		private int m_nDecimalPointCnt;
 		/// <summary>
-		/// ê›íËégópé¿ç›í l
+		/// The value entered so far, as text.
 		/// </summary>
 		private String m_strValue = "0";
 
@@ -82,13 +82,13 @@ namespace XPSUI.Detail
 		}
 
 		/// <summary>
-		/// 10KeyÇÃê∂ê¨ÇçsÇ¢Ç‹Ç∑ÅB
+		/// Builds the keypad grid and its buttons.
 		/// </summary>
-		/// <param name="btnStyle">Ç±ÇÍÇÁÇÃÉ{É^ÉìÇÇ©Ç⁄Ç∑ÇÈïîï ÇÕStyleñºèŒÇÃïœçXÇ™ä÷êØÇµÇ‹Ç∑</param>
+		/// <param name="btnStyle">Style given to every keypad button</param>
 		public void CreateC10Key(Style btnStyle)
 		{
 			m_10KeyGrid = new Grid();
-			//îzíu
+			// Layout
 			for (int i = 0; i < 3; i++)
 			{
 				ColumnDefinition col = new ColumnDefinition();
@@ -106,7 +106,7 @@ namespace XPSUI.Detail
 			m_10KeyGrid.Width = 167;
 			m_10KeyGrid.Height = 195;
 
-			//É{É^Éìê∂ê¨
+			// Buttons
 			int nTabIndex = 1;
 			for (int row = 0; row < 3; row++)
 			{
@@ -170,9 +170,9 @@ namespace XPSUI.Detail
 		}
 
 		/// <summary>
-		/// 10KeyÉRÉìÉgÉçÅ[ÉãÇï‘ÇµÇ‹Ç∑
+		/// Returns the keypad grid.
 		/// </summary>
-		/// <returns>10KeyÉRÉìÉgÉçÅ[Éã</returns>
+		/// <returns>The keypad grid</returns>
 		public Grid Get10KeyControl()
 		{
 			return (m_10KeyGrid);
@@ -249,7 +249,7 @@ namespace XPSUI.Detail
 				else
 				{
 					if (m_bDecimalKeyPush == true)
-					{//ÇPÇƒÇ¢Ç∆í«â¡ì¸óÕÇµÇ»Ç¢
+					{// A second separator is not added
 						return;
 					}
 					m_strValue = m_strValue + m_chDecimal;
@@ -267,7 +267,7 @@ namespace XPSUI.Detail
 					return;
 				}
 				string num = null;
-				//200%à»è„ì¸óÕïsâ¬
+				// The new text is built here; a value above the maximum is refused below
 				if (m_b10KeyPush == false)
 				{
 					num = nNum.ToString();

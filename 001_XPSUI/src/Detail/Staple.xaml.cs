@@ -5,8 +5,8 @@ namespace XPSUI.Detail
 {
     public partial class Staple : UserControl
     {
-        private CSettings       m_cSettings         = null;             // 侥加肺 积己茄 努贰胶狼 历厘狼 瓣痢摹 ( 按眉? 泪捞 滴 鸥涝捞 愤鞍促. )
-        private MainProp        m_cMainProp         = null;             // 皋牢 牧紫带 
+        private CSettings       m_cSettings         = null;
+        private MainProp        m_cMainProp         = null;
         private CUtility        m_cUtl              = null;
         private string []       m_strStapleBtn      = null;
         private PV_STAPLE []    m_pvStaple          = null;
@@ -19,10 +19,10 @@ namespace XPSUI.Detail
             this.Resources = this.m_cUtl.GetResource();
             this.InitControl();
         }
-        #region 檬扁拳 包访
+        #region Initialization
 
         /// <summary>
-        /// 檬扁拳 粮贸府
+        /// Initialization
         /// </summary>
         private void InitControl()
         {

@@ -35,7 +35,7 @@ namespace XPSUI.Detail
 		}
 
 		/// <summary>
-		/// Control‚ÌÝ’è‚ð‚·‚é
+		/// Sets up the controls
 		/// </summary>
 		private void InitControl()
 		{
@@ -60,7 +60,7 @@ namespace XPSUI.Detail
 
 
 		/// <summary>
-		/// ShortCutKeyÚ×
+		/// Blocks the Ctrl+V shortcut
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
@@ -161,7 +161,7 @@ namespace XPSUI.Detail
 			}
 		}
 
-		#region Login name‚ÉŠÖ‚µ‚Ä
+		#region Login name
 
 		private void LogName_Checked(object sender, System.Windows.RoutedEventArgs e)
 		{
@@ -185,9 +185,9 @@ namespace XPSUI.Detail
 				m_cMainProp._SettingsField.UpdateButtonString(K_DETAIL_SETTING.USER_AUTHENTICATION, cPrnDrv);
 			}
 		}
-		#endregion Login name‚ÉŠÖ‚µ‚Ä
+		#endregion Login name
 
-		#region Login password‚ÉŠÖ‚µ‚Ä
+		#region Login password
 
 		private void Pass_Checked(object sender, System.Windows.RoutedEventArgs e)
 		{
@@ -199,10 +199,10 @@ namespace XPSUI.Detail
 			CheckControl(chkPass, false);
 		}
 
-		#endregion Login password‚ÉŠÖ‚µ‚Ä
+		#endregion Login password
 
 
-		#region Account number‚ÉŠÖ‚µ‚Ä
+		#region Account number
 
 		private void ACNum_Checked(object sender, System.Windows.RoutedEventArgs e)
 		{
@@ -214,7 +214,7 @@ namespace XPSUI.Detail
 			CheckControl(chkACNum, false);
 		}
 
-		#endregion Account number‚ÉŠÖ‚µ‚Ä
+		#endregion Account number
 
 		/// <summary>
 		/// Routes by the check box name, so renaming chkLogName, chkPass or chkACNum in the XAML
@@ -240,7 +240,7 @@ namespace XPSUI.Detail
 			m_cSettings.SetPrinterSettings(cPrnDrv, false);
 			ShowControl(cPrnDrv);
 
-			// ƒ{ƒ^ƒ“‹L’q‚ðXV‚·‚é
+			// Refreshes the captions of the settings buttons
 			m_cMainProp._SettingsField.UpdateButtonString(K_DETAIL_SETTING.USER_AUTHENTICATION, cPrnDrv);
 			m_cMainProp._SettingsField.UpdateButtonString(K_DETAIL_SETTING.USER_NUMBER, cPrnDrv);
 		}
