@@ -48,7 +48,7 @@ namespace XPSUI
 		ResourceManager m_StringResMan;
 
 		// resource
-		ResourceDictionary m_ResourceDictionaly;
+		ResourceDictionary m_ResourceDictionary;
 
 		//==========================================================
 		///<summary>
@@ -1146,20 +1146,20 @@ namespace XPSUI
 		{
 			// Each call adds another merged copy of Shared.xaml to the same dictionary. The
 			// dictionary itself is created only once.
-			if( null == m_ResourceDictionaly )
+			if( null == m_ResourceDictionary )
 			{
 				// create resource dictionary
-				m_ResourceDictionaly = new ResourceDictionary();
+				m_ResourceDictionary = new ResourceDictionary();
 			}
 			// merge shared resource dictionary
-			ResourceDictionary mergedDictonary = new ResourceDictionary();
+			ResourceDictionary mergedDictionary = new ResourceDictionary();
 
 			// Pack-style relative URI into the UXR assembly, which the constructor loads
 			// beforehand.
 			string strSource = "/UXR;component/Shared.xaml";
 			Uri u = new Uri(strSource,UriKind.RelativeOrAbsolute);
-			mergedDictonary.Source = u;
-			m_ResourceDictionaly.MergedDictionaries.Add(mergedDictonary);
+			mergedDictionary.Source = u;
+			m_ResourceDictionary.MergedDictionaries.Add(mergedDictionary);
 		}
 
 		//==========================================================
@@ -1169,7 +1169,7 @@ namespace XPSUI
 		//==========================================================
 		public ResourceDictionary GetResource()
 		{
-			return m_ResourceDictionaly;
+			return m_ResourceDictionary;
 		}
 
 		//==========================================================

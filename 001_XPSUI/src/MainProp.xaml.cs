@@ -119,7 +119,7 @@ namespace XPSUI
             grVersionInfo.Children.Add(new VersionInfo(this));
 
             //ユーザー設定ボタンの中身を生成
-            MakeUserSetteingsButton();
+            MakeUserSettingsButton();
         }
 
         /// ------------------------------------------------------------------------
@@ -510,7 +510,7 @@ namespace XPSUI
         /// <returns>none</returns>
         /// <since>2010-12-11</since>
         /// ------------------------------------------------------------------------
-        private void MakeUserSetteingsButton()
+        private void MakeUserSettingsButton()
         {
             if (_UserSettings == null)
             {
