@@ -591,10 +591,9 @@ namespace XPSUI.Detail
             _SC_PRN_DRIVER cPrnDrv = m_cSettings.GetPrinterSettings();
             int nWatermark = ( int )cPrnDrv.Watermark.nWatermark;
             UInt32 colorRef = cPrnDrv.Watermark.WM[nWatermark].colorRef;
-            PV_WMCOLOR colorIndex = m_wmColorIndex;
             // The slider runs 0..255, so 255 minus the value never underflows.
             uint color = 255 - ( uint )sliderShading.Value;
-            cPrnDrv.Watermark.WM[nWatermark].colorRef = GetNewColorRef( colorIndex, color );
+            cPrnDrv.Watermark.WM[nWatermark].colorRef = GetNewColorRef( m_wmColorIndex, color );
             if( colorRef != cPrnDrv.Watermark.WM[nWatermark].colorRef ) {
                 m_cSettings.SetPrinterSettings( cPrnDrv );
                 ctlStrShadingValue.Text = ( uint )sliderShading.Value + "";
@@ -840,7 +839,7 @@ namespace XPSUI.Detail
             // Converts the point size to preview pixels: points over 72 gives inches, and the
             // paper height in inches maps onto rectImage.Height. Example: 72 pt on 11 in paper
             // with a 220 px preview gives 72*220/792 = 20 px.
-            double fSize = (double)cPrnDrv.Watermark.WM[nWatermark].nSize * rectImage.Height / (double)(72 * height);
+            double fSize = cPrnDrv.Watermark.WM[nWatermark].nSize * rectImage.Height / (72 * height);
             ctrStrImage.FontSize = fSize;
 
         }
